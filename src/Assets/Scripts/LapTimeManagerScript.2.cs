@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using RaceModeType=InGameMenuGUIScript.RaceModeType;
 
 public partial class LapTimeManagerScript : MonoBehaviour
 {
