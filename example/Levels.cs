@@ -10,7 +10,7 @@ public static class Levels
 {
     public static readonly Dictionary<string, Action> All = new Dictionary<string, Action>
     {
-        ["Main"] = Main,
+        ["Main"] = MainMenu,
         ["SelectRaceType"] = () => Menu<SelectRaceTypeScript>(),
         ["SingleRace"] = () => Menu<SingleRaceScript>(),
         ["Options"] = () => Menu<OptionsScript>(),
@@ -64,12 +64,18 @@ public static class Levels
         return script;
     }
 
-    static GUITexture Background() => Add<GUITexture>(Obj("GUITextureBackgroundImage", null, 0, 0));
+    static GUITexture Background()
+    {
+        var background = Add<GUITexture>(Obj("GUITextureBackgroundImage"));
+        background.texture = Blank("BackgroundImage");
+        return background;
+    }
 
-    static void Main()
+    static void MainMenu()
     {
         var jukebox = Obj("Jukebox");
         var music = Add<AudioSource>(jukebox);
+        music.volume = 0.2f;
         Add<JukeboxScript>(jukebox).AudioSourceMenuBackgroundMusic = music;
         Menu<MainScript>().ListOfMyGameAdImages = Blanks("MyGameAd", 3).Cast<Texture>().ToList();
     }

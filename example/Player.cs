@@ -45,14 +45,14 @@ public class Player
     }
 
     // A process starts with the game's static fields as their initializers leave them.
+    static Dictionary<FieldInfo, object> initialStatics;
     static void ResetStatics(Assembly game)
     {
-        foreach (var type in game.GetTypes().Where(t => !t.ContainsGenericParameters))
-        {
-            foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            type.TypeInitializer?.Invoke(null, null);
-        }
+        initialStatics ??= game.GetTypes().Where(t => !t.ContainsGenericParameters)
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+        foreach (var (f, value) in initialStatics)
+            f.SetValue(null, value is IList list ? Activator.CreateInstance(list.GetType(), list) : value);
     }
 
     public string Start() => Load("Main");
@@ -141,7 +141,6 @@ public class Player
         foreach (var b in Live().Where(b => Runs(b) && b.Started)) Send(b, "LateUpdate");
         GUI.Drawn.Clear();
         foreach (var b in Live().Where(b => Runs(b) && b.Started)) Send(b, "OnGUI");
-        GUI.Click = null;
         foreach (var o in EngineHost.ToDestroy.ToList()) UnityEngine.Object.DestroyNow(o);
         EngineHost.ToDestroy.Clear();
         if (Application.LevelRequested != null) Load(Application.LevelRequested);

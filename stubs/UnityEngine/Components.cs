@@ -125,7 +125,7 @@ namespace UnityEngine
 
     public static class Resources
     {
-        public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        public static string Root = Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
 
         public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type type)
