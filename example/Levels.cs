@@ -200,10 +200,10 @@ public static class Levels
         for (int i = 0; i < 4; i++) Hud(i.ToString(), lights, 0.4f, 0.5f, 128, 128);
         foreach (var label in new[] { "CornerWarningSignLabel", "LapNumberLabel", "PositionLabel", "RaceOverLabel", "RaceTimeLabel", "FastestLapTimeLabel", "EliminationTimerLabel" })
             Hud(label, hud, 0, 0.8f, 128, 48);
-        Hud("ButtonBoost", hud, 0.85f, 0.25f, 100, 100);
-        Hud("ButtonBrake", hud, 0.03f, 0.01f, 100, 100);
-        Hud("ButtonGas", hud, 0.85f, 0.01f, 100, 100);
-        Hud("ButtonWheel", hud, 0.05f, 0.3f, 200, 200);
+        Hud("ButtonBoost", hud, 0.85f, 0.25f, 100, 100).texture = Blank("ButtonBoost");
+        Hud("ButtonBrake", hud, 0.03f, 0.01f, 100, 100).texture = Blank("ButtonBrake");
+        Hud("ButtonGas", hud, 0.85f, 0.01f, 100, 100).texture = Blank("ButtonGas");
+        Hud("ButtonWheel", hud, 0.05f, 0.3f, 200, 200).texture = Blank("ButtonWheel");
         Hud("ButtonWheelApuSquare", hud, 0.05f, 0.3f, 260, 200);
 
         lapTimes.ArrayOfPlayerCarGameObjects = Enumerable.Range(0, 4).Select(i =>

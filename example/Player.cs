@@ -151,6 +151,8 @@ public class Player
 
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
+    static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+
     static GameObject FindAny(string name) =>
         GameObject.Find(name) ?? EngineHost.Objects.FirstOrDefault(o => o.name == name);
 
@@ -205,8 +207,8 @@ public class Player
                 Frame();
                 foreach (var d in GUI.Drawn) Print(d);
                 foreach (var o in EngineHost.Objects.Where(o => o.activeInHierarchy))
-                    foreach (var t in o.Components.OfType<GUITexture>().Where(t => t.enabled))
-                        Print("guitexture " + o.name + " " + (t.texture == null ? "(none)" : t.texture.name));
+                    foreach (var t in o.Components.OfType<GUITexture>().Where(t => t.enabled && t.texture))
+                        Print("guitexture " + PathOf(o.transform) + " " + t.texture.name);
                 break;
             case "prefs":
                 foreach (var kv in PlayerPrefs.Values.OrderBy(kv => kv.Key, StringComparer.Ordinal))
