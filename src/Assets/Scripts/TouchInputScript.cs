@@ -204,7 +204,7 @@ public class TouchInputScript : MonoBehaviour
 
     public virtual void Update()
     {
-        if (Application.platform == RuntimePlatform.Android)
+        if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
             WheelTouched = false;
             BrakePedalTouched = false;
