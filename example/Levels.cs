@@ -86,9 +86,7 @@ public static class Levels
         return Enumerable.Range(0, 4).Select(i =>
         {
             var car = Obj("Car" + i);
-            var rider = Obj("Rider", car);
-            Add<Animation>(rider);
-            Add<RotatingScript>(car).BikeGameObject = rider;
+            Add<RotatingScript>(car).BikeGameObject = Rider(car);
             car.SetActive(false);
             return car;
         }).ToArray();

@@ -32,8 +32,8 @@ public class Player
         if (newSave) PlayerPrefs.DeleteAll();
         Time.timeScale = 1; Time.time = 0; Time.timeSinceLevelLoad = 0; Time.deltaTime = FrameSeconds;
         Input.Axes.Clear(); Input.acceleration = Vector3.zero; Input.touches = new Touch[0];
-        Application.platform = platform; Application.LevelRequested = null; Application.QuitRequested = false; Application.OpenedURLs.Clear();
-        AdMobAndroid.InterstitialRequested = false; AdMobAndroid.InterstitialsDisplayed = 0;
+        Application.platform = platform; Application.LevelRequested = null; Application.QuitRequested = false;
+        AdMobAndroid.InterstitialRequested = false;
         AudioListener.pause = false;
         AndroidPhone.SimCountryIso = ""; AndroidPhone.NetworkCountryIso = ""; AndroidPhone.PhoneType = 0; AndroidPhone.TimeZoneId = TimeZoneInfo.Local.Id;
         UnityEngine.Random.seed = 1;
@@ -65,14 +65,17 @@ public class Player
         Application.LevelRequested = null;
         Time.timeSinceLevelLoad = 0;
         Level = name;
-        if (!Levels.All.TryGetValue(name, out var build)) { Print("level " + name + " is not built"); return printed.ToString(from, printed.Length - from); }
-        Print("level loaded: " + name);
-        building = true;
-        var before = EngineHost.Objects.ToList();
-        build();
-        building = false;
-        foreach (var go in EngineHost.Objects.Except(before).Where(g => g.transform.parent == null).ToList())
-            if (go.activeInHierarchy) Wake(go);
+        if (!Levels.All.TryGetValue(name, out var build)) Print("level " + name + " is not built");
+        else
+        {
+            Print("level loaded: " + name);
+            building = true;
+            var before = EngineHost.Objects.ToList();
+            build();
+            building = false;
+            foreach (var go in EngineHost.Objects.Except(before).Where(g => g.transform.parent == null).ToList())
+                if (go.activeInHierarchy) Wake(go);
+        }
         return printed.ToString(from, printed.Length - from);
     }
 

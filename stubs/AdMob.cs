@@ -9,7 +9,6 @@ public enum AdMobAdPlacement { TOP_LEFT, TOP_CENTER, TOP_RIGHT, CENTERED, BOTTOM
 public static class AdMobAndroid
 {
     public static bool InterstitialRequested;
-    public static int InterstitialsDisplayed;
 
     static void Record(string call) => EngineHost.Log("AdMob " + call);
 
@@ -20,7 +19,6 @@ public static class AdMobAndroid
     public static void displayInterstital()
     {
         Record(InterstitialRequested ? "displayInterstital" : "displayInterstital (none ready)");
-        if (InterstitialRequested) InterstitialsDisplayed++;
         InterstitialRequested = false;
     }
 }

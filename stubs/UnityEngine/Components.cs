@@ -39,7 +39,6 @@ namespace UnityEngine
         public int PlayCount;
         public void Play() { isPlaying = true; PlayCount++; }
         public void Pause() => isPlaying = false;
-        public void Stop() => isPlaying = false;
     }
 
     public static class AudioListener
@@ -62,10 +61,7 @@ namespace UnityEngine
         }
     }
 
-    public class GUIText : GUIElement
-    {
-        public string text = "";
-    }
+    public class GUIText : GUIElement { }
 
     public struct WheelFrictionCurve
     {
@@ -74,8 +70,7 @@ namespace UnityEngine
 
     public struct WheelHit
     {
-        public float sidewaysSlip, forwardSlip;
-        public Collider collider;
+        public float sidewaysSlip;
     }
 
     public class WheelCollider : Collider

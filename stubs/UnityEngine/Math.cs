@@ -66,7 +66,6 @@ namespace UnityEngine
                 * N.Quaternion.CreateFromAxisAngle(N.Vector3.UnitX, x * d)
                 * N.Quaternion.CreateFromAxisAngle(N.Vector3.UnitZ, z * d));
         }
-        public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
         public static Quaternion AngleAxis(float angle, Vector3 axis) =>
             new Quaternion(N.Quaternion.CreateFromAxisAngle(N.Vector3.Normalize(axis.N), angle * MathF.PI / 180f));
 

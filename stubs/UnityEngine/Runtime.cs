@@ -23,13 +23,9 @@ namespace UnityEngine
         public static int sleepTimeout = SleepTimeout.SystemSetting;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
     public struct Touch
     {
         public Vector2 position;
-        public TouchPhase phase;
-        public int fingerId;
     }
 
     public static class Input
@@ -49,11 +45,10 @@ namespace UnityEngine
         public static int targetFrameRate = -1;
         public static string LevelRequested;
         public static bool QuitRequested;
-        public static readonly List<string> OpenedURLs = new List<string>();
         public static bool isLoadingLevel => LevelRequested != null;
 
         public static void LoadLevel(string name) { LevelRequested = name; }
-        public static void OpenURL(string url) { OpenedURLs.Add(url); EngineHost.Log("URL opened: " + url); }
+        public static void OpenURL(string url) => EngineHost.Log("URL opened: " + url);
         public static void Quit() { QuitRequested = true; EngineHost.Log("Application.Quit"); }
     }
 
@@ -73,7 +68,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Set(key, value);
         public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value);
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteAll() => Values.Clear();
     }
 }
