@@ -76,6 +76,24 @@ public class DrivingTests
         player.Run("touch 0.1 0.9");
         player.Run("wait 0.1");
         Assert.Equal(-65f, car.WheelColliderRL.motorTorque);
+        Assert.DoesNotContain("Wheel512x512", player.Run("screen"));
+    }
+
+    [Fact]
+    public void OnIPhoneInWheelModeTheWheelIsDrawnAndAFingerOnItSteersThatWay()
+    {
+        var player = new Player(RuntimePlatform.IPhonePlayer);
+        PlayerPrefs.SetInt("Steering", SteeringModeType.Wheel);
+        player.Load("0");
+        player.Run("wait 5");
+        Assert.Contains("texture Wheel512x512", player.Run("screen"));
+        var car = Game.Script<CarScript>("Car0");
+        player.Run("touch 0.1 0.5");
+        player.Run("wait 0.1");
+        Assert.True(car.WheelColliderFL.steerAngle < 0);
+        player.Run("touch 0.25 0.5");
+        player.Run("wait 0.1");
+        Assert.True(car.WheelColliderFR.steerAngle > 0);
     }
 
     [Fact]

@@ -69,6 +69,25 @@ public class OptionsTests
         Assert.Equal(1, Game.Int("MusicOn"));
         Assert.True(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.isPlaying);
     }
+
+    [Fact]
+    public void SteeringButtonsStoreTheModeShownOnAndShowItOnReturn()
+    {
+        var player = Game.At("Options");
+        player.Run("click 0.55 0.6");
+        Assert.Equal(SteeringModeType.Wheel, Game.Int("Steering"));
+        var screen = player.Run("screen");
+        Assert.Contains("button TiltOff (336, 249.6", screen);
+        Assert.Contains("button WheelOn (408, 249.6", screen);
+        player.Run("click 0.46 0.6");
+        Assert.Equal(SteeringModeType.Tilt, Game.Int("Steering"));
+        Assert.Contains("button WheelOff", player.Run("screen"));
+
+        player.Run("click 0.55 0.6");
+        Assert.Contains("level loaded: SelectRaceType", player.Run("click 0.7 0.7"));
+        player.Load("Options");
+        Assert.Contains("button WheelOn", player.Run("screen"));
+    }
 }
 
 public class CareerTests

@@ -54,6 +54,7 @@ public class OptionsScript : MonoBehaviour
 			// Options texts images
 			GUI.DrawTexture(new Rect(sw*(XRelative), sh*(0.28f), sw*ImageWidthRelative, sh*ImageHeightRelative), TextureMusic);
 			GUI.DrawTexture(new Rect(sw*(XRelative), sh*(0.410f), sw*ImageWidthRelative, sh*ImageHeightRelative), TextureSound);
+			GUI.DrawTexture(new Rect(sw*(XRelative), sh*(0.540f), sw*ImageWidthRelative, sh*ImageHeightRelative), TextureSteering);
 
 			// Buttons
 			if (GUI.Button(new Rect(sw*(XRelative+0.19f), sh*(YRelative+0.06f), sw*0.08f, sh*0.15f), string.Empty, StyleButtonMusic))
@@ -99,6 +100,31 @@ public class OptionsScript : MonoBehaviour
 					PlayerPrefs.SetInt("SFX", 1);
 				}
 			}
+			// Steering
+			if (GUI.Button(new Rect(sw*(XRelative+0.19f), sh*(YRelative+0.320f), sw*0.08f, sh*0.15f), string.Empty, StyleButtonTilt))
+			{
+			// Play button sound
+			if (PlayerPrefs.GetInt("SFX", 1) != 0)
+			{
+				if (!ClickSoundAudioSource.isPlaying) ClickSoundAudioSource.Play();
+			}
+			
+				StyleButtonTilt.normal.background = (Texture2D)TextureTiltOn;
+				StyleButtonWheel.normal.background = (Texture2D)TextureWheelOff;
+				PlayerPrefs.SetInt("Steering", SteeringModeType.Tilt);
+			}
+			if (GUI.Button(new Rect(sw*(XRelative+0.28f), sh*(YRelative+0.320f), sw*0.08f, sh*0.15f), string.Empty, StyleButtonWheel))
+			{
+			// Play button sound
+			if (PlayerPrefs.GetInt("SFX", 1) != 0)
+			{
+				if (!ClickSoundAudioSource.isPlaying) ClickSoundAudioSource.Play();
+			}
+			
+				StyleButtonTilt.normal.background = (Texture2D)TextureTiltOff;
+				StyleButtonWheel.normal.background = (Texture2D)TextureWheelOn;
+				PlayerPrefs.SetInt("Steering", SteeringModeType.Wheel);
+			}
 			
 			// Back
 			float ExitButtonWidthRelative = 0.25f;
@@ -143,5 +169,9 @@ public class OptionsScript : MonoBehaviour
 
 			if (PlayerPrefs.GetInt("SFX", 1) != 0) StyleButtonSound.normal.background = (Texture2D)TextureOnImage;
 			else StyleButtonSound.normal.background = (Texture2D)TextureOffImage;
+
+			bool Wheel = PlayerPrefs.GetInt("Steering", SteeringModeType.Tilt) == SteeringModeType.Wheel;
+			StyleButtonTilt.normal.background = (Texture2D)(Wheel ? TextureTiltOff : TextureTiltOn);
+			StyleButtonWheel.normal.background = (Texture2D)(Wheel ? TextureWheelOn : TextureWheelOff);
 		}
 	}
