@@ -57,11 +57,7 @@ public static class Levels
 
     static T Menu<T>() where T : MonoBehaviour, new()
     {
-        var camera = Obj("Main Camera");
-        var audio = Add<AudioSource>(camera);
-        var script = Add<T>(camera);
-        typeof(T).GetField("ClickSoundAudioSource")?.SetValue(script, audio);
-        return script;
+        return Add<T>(Obj("Main Camera"));
     }
 
     static GUITexture Background()
@@ -73,10 +69,7 @@ public static class Levels
 
     static void MainMenu()
     {
-        var jukebox = Obj("Jukebox");
-        var music = Add<AudioSource>(jukebox);
-        music.volume = 0.2f;
-        Add<JukeboxScript>(jukebox).AudioSourceMenuBackgroundMusic = music;
+        Add<JukeboxScript>(Obj("Jukebox")).AudioSourceMenuBackgroundMusic.volume = 0.2f;
         Menu<MainScript>().ListOfMyGameAdImages = Blanks("MyGameAd", 3).Cast<Texture>().ToList();
     }
 
@@ -171,7 +164,6 @@ public static class Levels
         var lapTimes = Add<LapTimeManagerScript>(manager);
 
         Add<CameraScript>(Obj("Main Camera"));
-        Add<AudioSource>(GameObject.Find("Main Camera"));
         Add<TouchInputScript>(Obj("TouchInput"));
         var coin = Obj("CoinBoost");
         Add<CoinBoostScript>(coin);
@@ -196,8 +188,9 @@ public static class Levels
         Digits("EliminationTimerDigits", hud);
         var lights = Obj("StartingLightNumbers", hud);
         for (int i = 0; i < 4; i++) Hud(i.ToString(), lights, 0.4f, 0.5f, 128, 128);
-        foreach (var label in new[] { "CornerWarningSignLabel", "LapNumberLabel", "PositionLabel", "RaceOverLabel", "RaceTimeLabel", "FastestLapTimeLabel", "EliminationTimerLabel" })
+        foreach (var label in new[] { "CornerWarningSignLabel", "LapNumberLabel", "PositionLabel", "RaceOverLabel", "RaceTimeLabel", "FastestLapTimeLabel" })
             Hud(label, hud, 0, 0.8f, 128, 48);
+        Hud("EliminationTimerLabel", hud, 0, 0.8f, 128, 48).texture = Blank("EliminationTimerLabel");
         Hud("ButtonBoost", hud, 0.85f, 0.25f, 100, 100).texture = Blank("ButtonBoost");
         Hud("ButtonBrake", hud, 0.03f, 0.01f, 100, 100).texture = Blank("ButtonBrake");
         Hud("ButtonGas", hud, 0.85f, 0.01f, 100, 100).texture = Blank("ButtonGas");

@@ -157,7 +157,7 @@ public class Player
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
     static GameObject FindAny(string name) =>
-        GameObject.Find(name) ?? EngineHost.Objects.FirstOrDefault(o => o.name == name);
+        GameObject.Find(name) ?? EngineHost.Objects.FirstOrDefault(o => o.name == name || PathOf(o.transform) == name);
 
     // One command a line; returns what it printed.
     public string Run(string line)
@@ -212,6 +212,19 @@ public class Player
                 foreach (var o in EngineHost.Objects.Where(o => o.activeInHierarchy))
                     foreach (var t in o.Components.OfType<GUITexture>().Where(t => t.enabled && t.texture))
                         Print("guitexture " + PathOf(o.transform) + " " + t.texture.name);
+                break;
+            case "inspect":
+                string name = line.Trim().Substring(w[0].Length).Trim();
+                var go = FindAny(name);
+                if (go == null) { Print("no object " + name); break; }
+                Print(PathOf(go.transform) + " at " + go.transform.position + " rotation " + go.transform.eulerAngles + (go.activeInHierarchy ? "" : " inactive"));
+                foreach (var c in go.Components)
+                    foreach (var m in c.GetType().GetMembers(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name != "name"))
+                    {
+                        var value = m is FieldInfo f ? f.GetValue(c) : m is PropertyInfo p && p.CanRead && p.GetIndexParameters().Length == 0 ? p.GetValue(c) : null;
+                        if (value is string || value is Enum || value is Vector3 || value != null && value.GetType().IsPrimitive)
+                            Print("  " + c.GetType().Name + "." + m.Name + " = " + Convert.ToString(value, CultureInfo.InvariantCulture));
+                    }
                 break;
             case "prefs":
                 foreach (var kv in PlayerPrefs.Values.OrderBy(kv => kv.Key, StringComparer.Ordinal))

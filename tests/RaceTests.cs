@@ -165,7 +165,9 @@ public class RaceEndTests
         player.Run("trigger Car0 Waypoints/0");
         player.Run("trigger CarAI1 Waypoints/0");
         player.Run("trigger CarAI2 Waypoints/0");
-        Assert.Contains("EliminationTimerDigits/TensOfSeconds/4 ", player.Run("screen"));
+        var screen = player.Run("screen");
+        Assert.Contains("EliminationTimerDigits/TensOfSeconds/4 ", screen);
+        Assert.Contains("guitexture GUITextures/EliminationTimerLabel EliminationTimerLabel", screen);
         player.Run("wait 45");
         var last = Game.Script<CarAIScript>("CarAI3");
         Assert.True(last.Eliminated);
