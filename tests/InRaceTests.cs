@@ -3,9 +3,11 @@ using Xunit;
 
 public class DrivingTests
 {
+    // A PC, where the axes drive the car.
     static (Player, CarScript) Racing()
     {
-        var player = Game.Race(0, 0);
+        var player = new Player(RuntimePlatform.WindowsPlayer);
+        player.Load("0");
         player.Run("wait 5");
         return (player, Game.Script<CarScript>("Car0"));
     }
@@ -61,10 +63,9 @@ public class DrivingTests
     }
 
     [Fact]
-    public void OnIPhoneTheTiltSteersAndTheTouchPedalsDrive()
+    public void OnAndroidTheTiltSteersAndTheTouchPedalsDrive()
     {
-        var player = new Player(RuntimePlatform.IPhonePlayer);
-        player.Load("0");
+        var player = Game.At("0");
         player.Run("wait 5");
         var car = Game.Script<CarScript>("Car0");
         player.Run("tilt 0.5");
@@ -80,11 +81,9 @@ public class DrivingTests
     }
 
     [Fact]
-    public void OnIPhoneInWheelModeTheWheelIsDrawnAndAFingerOnItSteersThatWay()
+    public void OnAndroidInWheelModeTheWheelIsDrawnAndAFingerOnItSteersThatWay()
     {
-        var player = new Player(RuntimePlatform.IPhonePlayer);
-        PlayerPrefs.SetInt("Steering", SteeringModeType.Wheel);
-        player.Load("0");
+        var player = Game.At("0", ("Steering", SteeringModeType.Wheel));
         player.Run("wait 5");
         Assert.Contains("texture Wheel512x512", player.Run("screen"));
         var car = Game.Script<CarScript>("Car0");
@@ -118,14 +117,13 @@ public class BoostTests
         player.Run("wait 5");
         var car = Game.Script<CarScript>("Car0");
         var touch = Game.Script<TouchInputScript>("TouchInput");
-        player.Run("axis Vertical 1");
         player.Run("touch 0.9 0.65");
         player.Run("wait 1");
         Assert.True(touch.BoostButtonTouched);
         Assert.Equal(65f * 1.1f, car.WheelColliderRL.motorTorque, 3);
         Assert.InRange(touch.BoostBarAmount, 0.09f, 0.11f);
         Assert.Contains("texture BoostBarFull (712, 2", player.Run("screen"));
-        player.Run("release");
+        player.Run("touch 0.9 0.9");
         player.Run("wait 2");
         Assert.False(touch.BoostLeft);
         Assert.False(touch.BoostButtonTouched);

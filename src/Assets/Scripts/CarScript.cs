@@ -160,13 +160,13 @@ public class CarScript : MonoBehaviour {
 			
 		  float SteeringConstant = 0; //Turning ratio constant of the wheels.
 
-		  if(Application.platform != RuntimePlatform.IPhonePlayer) {
+		  if(Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.Android) {
 		    SteeringConstant = 0.5f; //On PC-based platforms, the turning ratio of the wheels is lower.
 		    WheelColliderFL.steerAngle = TurningAmount * SteeringConstant * Input.GetAxis("Horizontal");
 		    WheelColliderFR.steerAngle = TurningAmount * SteeringConstant * Input.GetAxis("Horizontal");
 		  }
 		  
-		   if(Application.platform == RuntimePlatform.IPhonePlayer) {
+		   if(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android) {
 		 
 		    float Steering = 0;
 		    
@@ -197,7 +197,7 @@ public class CarScript : MonoBehaviour {
 			Velocity = rigidbody.velocity.sqrMagnitude; //Current rigidbody velocity for the driving physichs.
 			rigidbody.drag = Velocity / RigidbodyVelocityLimiter;
 			
-		    if(Application.platform != RuntimePlatform.IPhonePlayer) { //PC-based versions
+		    if(Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.Android) { //PC-based versions
 		
 		      float SteeringConstant = 0;
 		      
@@ -281,7 +281,7 @@ public class CarScript : MonoBehaviour {
 		      }
 		    }
 		
-		    if(Application.platform == RuntimePlatform.IPhonePlayer) { //iPhone & iPad friendly version (if IPhonePlayer).
+		    if(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android) { //iPhone & iPad friendly version (if IPhonePlayer).
 		    
 		      float TurningRatio = 0;
 		    
