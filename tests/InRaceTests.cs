@@ -15,7 +15,8 @@ public class DrivingTests
     [Fact]
     public void CarIsHeldOnItsBrakesUnderTheLights()
     {
-        var player = Game.Race(0, 0);
+        var player = new Player(RuntimePlatform.WindowsPlayer);
+        player.Load("0");
         player.Run("axis Vertical 1");
         player.Run("wait 2");
         var car = Game.Script<CarScript>("Car0");
