@@ -739,7 +739,7 @@ public partial class LapTimeManagerScript : MonoBehaviour
         {
         }
 
-        ScriptForCar.MotorTorqueDefault = 65 + -AccelerationCurrentUpgradeInt * 0.25f;
+        ScriptForCar.MotorTorqueDefault = 65 + AccelerationCurrentUpgradeInt * 0.25f;
         ScriptForCar.MotorTorque = ScriptForCar.MotorTorqueDefault;
         ScriptForCar.MotorTorqueReverse = ScriptForCar.MotorTorqueDefault;
         for (int i = 0; i < ArrayOfScriptForChosenCarAIs.Length; i++)

@@ -16,7 +16,7 @@ public class RaceStartTests
         Assert.Same(car.transform, Game.Script<CameraScript>("Main Camera").target);
         var driving = Game.Script<CarScript>("Car2");
         Assert.Equal(5100f, driving.RigidbodyVelocityLimiterDefault);
-        Assert.Equal(64.5f, driving.MotorTorqueDefault);
+        Assert.Equal(65.5f, driving.MotorTorqueDefault);
         Assert.Equal(0.044f, driving.WheelColliderRLSidewaysFrictionStiffness, 4);
         Assert.Equal(new[] { 4000f, 4750f, 5375f }, Game.Manager.ArrayOfScriptForChosenCarAIs.Select(c => c.RigidbodyVelocityLimiterDefault).OrderBy(v => v).ToArray());
     }

@@ -315,7 +315,7 @@ public class ResultsScript : MonoBehaviour
             Position = LapTimeManagerScript.ResultsPosition;
 
             RaceTimeFloat = LapTimeManagerScript.ResultsRaceTime;
-            Minutes = (int)RaceTimeFloat/60;
+            Minutes = Mathf.Min((int)RaceTimeFloat/60, 9);
             Seconds = (int)RaceTimeFloat%60;
             TensOfSeconds = Seconds/10;
             OnesOfSeconds = Seconds%10;
@@ -323,7 +323,7 @@ public class ResultsScript : MonoBehaviour
             OneTenthOfSeconds = OneTenthOfSeconds%10;
 
             FastestLapTimeFloat = LapTimeManagerScript.ListOfLapTimes.Min();
-            Minutes2 = (int)FastestLapTimeFloat/60;
+            Minutes2 = Mathf.Min((int)FastestLapTimeFloat/60, 9);
             Seconds2 = (int)FastestLapTimeFloat%60;
             TensOfSeconds2 = Seconds2/10;
             OnesOfSeconds2 = Seconds2%10;
@@ -367,7 +367,7 @@ public class ResultsScript : MonoBehaviour
             MaxMoneyFromRace = 1500;
 
             RaceTimeFloat = LapTimeManagerScript.ResultsRaceTime;
-            Minutes = (int)RaceTimeFloat/60;
+            Minutes = Mathf.Min((int)RaceTimeFloat/60, 9);
             Seconds = (int)RaceTimeFloat%60;
             TensOfSeconds = Seconds/10;
             OnesOfSeconds = Seconds%10;
@@ -375,7 +375,7 @@ public class ResultsScript : MonoBehaviour
             OneTenthOfSeconds = OneTenthOfSeconds%10;
             
             FastestLapTimeFloat = LapTimeManagerScript.ListOfLapTimes.Min();
-            Minutes2 = (int)FastestLapTimeFloat/60;
+            Minutes2 = Mathf.Min((int)FastestLapTimeFloat/60, 9);
             Seconds2 = (int)FastestLapTimeFloat%60;
             TensOfSeconds2 = Seconds2/10;
             OnesOfSeconds2 = Seconds2%10;
@@ -420,7 +420,7 @@ public class ResultsScript : MonoBehaviour
             Position = LapTimeManagerScript.ResultsPosition;
 
             RaceTimeFloat = LapTimeManagerScript.ResultsRaceTime;
-            Minutes = (int)RaceTimeFloat/60;
+            Minutes = Mathf.Min((int)RaceTimeFloat/60, 9);
             Seconds = (int)RaceTimeFloat%60;
             TensOfSeconds = Seconds/10;
             OnesOfSeconds = Seconds%10;

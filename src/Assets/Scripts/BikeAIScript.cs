@@ -37,6 +37,7 @@ public class BikeAIScript : MonoBehaviour
 			
 		else if (LapTimeManager.StartingLightsAreOn == false)
 		{
+		    	if (!CarForBike.InTheAir)
 		    	if (CarForBike.CurrentSpeed >= 0)
 		        	BikeGameObject.animation.Play("drive-nitro");
 		    	else if (CarForBike.CurrentSpeed < 0)

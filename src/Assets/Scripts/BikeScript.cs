@@ -41,6 +41,7 @@ public class BikeScript : MonoBehaviour
 			
 		else if (LapTimeManager.StartingLightsAreOn == false)
 		{
+		    	if (!CarForBike.InTheAir)
 		    	if ((CarForBike.CurrentSpeed > 0) && (CarForBike.CurrentSpeed <= 2))
 		        	BikeGameObject.animation.Play("Idle-b");
 		    	else if (CarForBike.CurrentSpeed > 2)

@@ -280,7 +280,7 @@ public class CarAIScript : MonoBehaviour
 				}
 				
 				float dotProduct = Vector3.Dot(TargetDir, transform.forward);
-				float tempTargetAngle = Mathf.Acos(dotProduct) * Mathf.Rad2Deg;
+				float tempTargetAngle = Mathf.Acos(Mathf.Clamp(dotProduct, -1, 1)) * Mathf.Rad2Deg;
 				float targetAngle = Mathf.Min(tempTargetAngle, TurningAmount);
 			
 				if (Left)

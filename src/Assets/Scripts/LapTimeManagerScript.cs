@@ -133,7 +133,7 @@ public partial class LapTimeManagerScript : MonoBehaviour {
 	
 	public virtual void RandomizeBuiltinIntArray(int[] arr) {
 		for (int i = arr.Length - 1; i > 0; i--) {
-        	int j = Random.Range(0, i);
+        	int j = Random.Range(0, i + 1);
 	        int tmp = arr[i];
 	        arr[i] = arr[j];
 	        arr[j] = tmp;
@@ -142,7 +142,7 @@ public partial class LapTimeManagerScript : MonoBehaviour {
 	
 	public virtual void RandomizeBuiltinFloatArray(float[] arr) {
 		for (int i = arr.Length - 1; i > 0; i--) {
-        	int j = Random.Range(0, i);
+        	int j = Random.Range(0, i + 1);
 	        float tmp = arr[i];
 	        arr[i] = arr[j];
 	        arr[j] = tmp; 

@@ -268,7 +268,7 @@ public class TouchInputScript : MonoBehaviour
                     {
                         TextureWheelRotAngle = TurningRatio * 90;
                     }
-                    if (!WheelTouched)
+                    if (!WheelTouched && Input.touchCount != 0)
                     {
                         TurningRatio = Mathf.Lerp(TurningRatio, (0f), (10 * Time.deltaTime));
                         TextureWheelRotAngle = TurningRatio * 90;
@@ -283,7 +283,7 @@ public class TouchInputScript : MonoBehaviour
         }
         if (BoostButtonTouched && BoostLeft)
         {
-            BoostBarAmount -= HowFastBoostBarDecreaseWhenBoosted;
+            BoostBarAmount -= HowFastBoostBarDecreaseWhenBoosted * Time.timeScale;
             if (!(BoostBarAmount > 0))
             {
                 BoostLeft = false;

@@ -86,13 +86,14 @@ public class UpgradesScript : MonoBehaviour
         {
             if (Money >= HighSpeedUpgradeCurrentPrice && HighSpeedCurrentUpgradeInt < 4)
             {
-                if (!BuySoundAudioSource.isPlaying)
+                if (PlayerPrefs.GetInt("SFX", 1) != 0 && !BuySoundAudioSource.isPlaying)
                     BuySoundAudioSource.Play();
 
                 PlayerPrefs.SetInt("Car" + ChosenCarIndex.ToString() + "HighSpeedUpgrade", HighSpeedCurrentUpgradeInt + 1);
                 HighSpeedCurrentUpgradeInt += 1;
                 CalculateMoneyNow(HighSpeedUpgradeCurrentPrice);
                 HighSpeedUpgradeCurrentPrice = HighSpeedCurrentUpgradeInt * 1200 + 1200;
+                InfoTextureIndex = 0;
             }
             else if (HighSpeedCurrentUpgradeInt == 4)
             {
@@ -119,13 +120,14 @@ public class UpgradesScript : MonoBehaviour
         {
             if (Money >= AccelerationUpgradeCurrentPrice && AccelerationCurrentUpgradeInt < 4 )
             {
-                if (!BuySoundAudioSource.isPlaying)
+                if (PlayerPrefs.GetInt("SFX", 1) != 0 && !BuySoundAudioSource.isPlaying)
                     BuySoundAudioSource.Play();
 
                 PlayerPrefs.SetInt("Car" + ChosenCarIndex.ToString() + "AccelerationUpgrade", AccelerationCurrentUpgradeInt + 1);
                 AccelerationCurrentUpgradeInt += 1;
                 CalculateMoneyNow(AccelerationUpgradeCurrentPrice);
                 AccelerationUpgradeCurrentPrice = AccelerationCurrentUpgradeInt * 1200 + 1200;
+                InfoTextureIndex = 0;
             }
             else if (AccelerationCurrentUpgradeInt == 4)
             {
@@ -152,13 +154,14 @@ public class UpgradesScript : MonoBehaviour
         {
             if (Money >= HandlingUpgradeCurrentPrice && HandlingCurrentUpgradeInt < 4)
             {
-                if (!BuySoundAudioSource.isPlaying)
+                if (PlayerPrefs.GetInt("SFX", 1) != 0 && !BuySoundAudioSource.isPlaying)
                     BuySoundAudioSource.Play();
 
                 PlayerPrefs.SetInt("Car" + ChosenCarIndex.ToString() + "HandlingUpgrade", HandlingCurrentUpgradeInt + 1);
                 HandlingCurrentUpgradeInt += 1;
                 CalculateMoneyNow(HandlingUpgradeCurrentPrice);
                 HandlingUpgradeCurrentPrice = HandlingCurrentUpgradeInt * 1200 + 1200;
+                InfoTextureIndex = 0;
             }
             else if (HandlingCurrentUpgradeInt == 4)
             {
@@ -185,13 +188,14 @@ public class UpgradesScript : MonoBehaviour
         {
             if (Money >= BoostDurationUpgradeCurrentPrice && BoostDurationCurrentUpgradeInt < 4)
             {
-                if (!BuySoundAudioSource.isPlaying)
+                if (PlayerPrefs.GetInt("SFX", 1) != 0 && !BuySoundAudioSource.isPlaying)
                     BuySoundAudioSource.Play();
 
                 PlayerPrefs.SetInt("Car" + ChosenCarIndex.ToString() + "BoostDurationUpgrade", BoostDurationCurrentUpgradeInt + 1);
                 BoostDurationCurrentUpgradeInt += 1;
                 CalculateMoneyNow(BoostDurationUpgradeCurrentPrice);
                 BoostDurationUpgradeCurrentPrice = BoostDurationCurrentUpgradeInt * 1200 + 1200;
+                InfoTextureIndex = 0;
             }
             else if (BoostDurationCurrentUpgradeInt == 4)
             {
@@ -220,6 +224,7 @@ public class UpgradesScript : MonoBehaviour
                 if(!ClickSoundAudioSource.isPlaying)
                     ClickSoundAudioSource.Play();
             }
+            LoadingScreenOn = true;
             if (PlayerPrefs.GetString("RaceType", "SingleRace") == "SingleRace")
                 Application.LoadLevel("SingleRace");
             else if (PlayerPrefs.GetString("RaceType", "SingleRace") == "Career")

@@ -558,7 +558,7 @@ public partial class LapTimeManagerScript : MonoBehaviour
 	public virtual void UpdateRaceTimeDigits()
 	{
 		RaceTimeForCar = Time.timeSinceLevelLoad - StartTimeAfterLights;
-		RMinutes = (int) (RaceTimeForCar / 60);
+		RMinutes = Mathf.Min((int) (RaceTimeForCar / 60), 9);
 		RSeconds = (int) (RaceTimeForCar % 60);
 		RTensOfSeconds = RSeconds / 10;
 		ROnesOfSeconds = RSeconds % 10;
@@ -609,7 +609,7 @@ public partial class LapTimeManagerScript : MonoBehaviour
 			return;
 		}
 		PreviousFastestLapTime = FastestLapTime;
-		FMinutes = (int) (FastestLapTime / 60);
+		FMinutes = Mathf.Min((int) (FastestLapTime / 60), 9);
 		FSeconds = (int) (FastestLapTime % 60);
 		FTensOfSeconds = FSeconds / 10;
 		FOnesOfSeconds = FSeconds % 10;
