@@ -1,8 +1,5 @@
-using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 public partial class LapTimeManagerScript : MonoBehaviour
 {
@@ -34,14 +31,10 @@ public partial class LapTimeManagerScript : MonoBehaviour
         RaceMode = PlayerPrefs.GetInt("RaceMode", RaceModeType.Normal);
         ChosenTrackNumber = PlayerPrefs.GetInt("ChosenTrack");
         ChosenCarNumber = PlayerPrefs.GetInt("ChosenCar");
-        AccelerationCurrentUpgradeInt = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices
-            .op_Addition("Car", ChosenCarNumber.ToString()), "AccelerationUpgrade"));
-        BoostDurationCurrentUpgradeInt = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices
-            .op_Addition("Car", ChosenCarNumber.ToString()), "BoostDurationUpgrade"));
-        HandlingCurrentUpgradeInt = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices
-            .op_Addition("Car", ChosenCarNumber.ToString()), "HandlingUpgrade"));
-        HighSpeedCurrentUpgradeInt = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices
-            .op_Addition("Car", ChosenCarNumber.ToString()), "HighSpeedUpgrade"));
+        AccelerationCurrentUpgradeInt = PlayerPrefs.GetInt("Car" + ChosenCarNumber.ToString() + "AccelerationUpgrade");
+        BoostDurationCurrentUpgradeInt = PlayerPrefs.GetInt("Car" + ChosenCarNumber.ToString() + "BoostDurationUpgrade");
+        HandlingCurrentUpgradeInt = PlayerPrefs.GetInt("Car" + ChosenCarNumber.ToString() + "HandlingUpgrade");
+        HighSpeedCurrentUpgradeInt = PlayerPrefs.GetInt("Car" + ChosenCarNumber.ToString() + "HighSpeedUpgrade");
         float startHeight = 1.25f;
         ArrayOfPosAndRotAtStartInTrack0 = new Vector4[4];
         ArrayOfPosAndRotAtStartInTrack0[0] = new Vector4(334, startHeight, 88, 270);
@@ -202,13 +195,10 @@ public partial class LapTimeManagerScript : MonoBehaviour
                 }
             ArrayOfScriptForChosenCarAIs = new CarAIScript[3];
             int scriptIndex = 0;
-            IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(ListOfChosenCarAIGameObjects);
-            while (enumerator.MoveNext())
+            foreach (GameObject chosenCarAIGameObject in ListOfChosenCarAIGameObjects)
             {
-                GameObject chosenCarAIGameObject = (GameObject)enumerator.Current;
                 ArrayOfScriptForChosenCarAIs[scriptIndex] = ((CarAIScript) ((chosenCarAIGameObject)
                     .GetComponent("CarAIScript")));
-                UnityRuntimeServices.Update(enumerator, chosenCarAIGameObject);
                 ArrayOfScriptForChosenCarAIs[scriptIndex].IndexValueGivenAtStart = scriptIndex;
                 scriptIndex++;
             }
@@ -507,13 +497,10 @@ public partial class LapTimeManagerScript : MonoBehaviour
                 }
             ArrayOfScriptForChosenCarAIs = new CarAIScript[3];
             int scriptIndex = 0;
-            IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(ListOfChosenCarAIGameObjects);
-            while (enumerator.MoveNext())
+            foreach (GameObject chosenCarAIGameObject in ListOfChosenCarAIGameObjects)
             {
-                GameObject chosenCarAIGameObject = (GameObject)enumerator.Current;
                 ArrayOfScriptForChosenCarAIs[scriptIndex] = ((CarAIScript) ((chosenCarAIGameObject)
                     .GetComponent("CarAIScript")));
-                UnityRuntimeServices.Update(enumerator, chosenCarAIGameObject);
                 ArrayOfScriptForChosenCarAIs[scriptIndex].IndexValueGivenAtStart = scriptIndex;
                 scriptIndex++;
             }

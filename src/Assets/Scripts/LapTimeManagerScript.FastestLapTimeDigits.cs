@@ -1,6 +1,4 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 public partial class LapTimeManagerScript : MonoBehaviour
 {
@@ -87,33 +85,24 @@ public partial class LapTimeManagerScript : MonoBehaviour
         ListOfFTensOfSeconds[3].gameObject.SetActive(false);
         ListOfFTensOfSeconds[4].gameObject.SetActive(false);
         ListOfFTensOfSeconds[5].gameObject.SetActive(false);        for (int i = 0; i < 10; i++)
-            ListOfNumberTextures.Add((Texture2D)Resources.Load(RuntimeServices.op_Addition("Numbers/", i.ToString()), typeof(Texture2D)));        int j = 0;
-        GUITexture guitextureF;
-        System.Collections.IEnumerator tempEnumerator = UnityRuntimeServices.GetEnumerator(ListOfFMinutes);
-        while (tempEnumerator.MoveNext())
+            ListOfNumberTextures.Add((Texture2D)Resources.Load("Numbers/" + i, typeof(Texture2D)));        int j = 0;
+        foreach (GUITexture guitextureF in ListOfFMinutes)
         {
-            guitextureF = (GUITexture)tempEnumerator.Current;
             guitextureF.guiTexture.texture = ListOfNumberTextures[j];
             j++;
         }        j = 0;
-        System.Collections.IEnumerator tempEnumerator2 = UnityRuntimeServices.GetEnumerator(ListOfFOnesOfSeconds);
-        while (tempEnumerator2.MoveNext())
+        foreach (GUITexture guitextureF in ListOfFOnesOfSeconds)
         {
-            guitextureF = (GUITexture)tempEnumerator2.Current;
             guitextureF.guiTexture.texture = ListOfNumberTextures[j];
             j++;
         }        j = 0;
-        System.Collections.IEnumerator tempEnumerator3 = UnityRuntimeServices.GetEnumerator(ListOfFOneTenthOfSeconds);
-        while (tempEnumerator3.MoveNext())
+        foreach (GUITexture guitextureF in ListOfFOneTenthOfSeconds)
         {
-            guitextureF = (GUITexture)tempEnumerator3.Current;
             guitextureF.guiTexture.texture = ListOfNumberTextures[j];
             j++;
         }        j = 0;
-        System.Collections.IEnumerator tempEnumerator4 = UnityRuntimeServices.GetEnumerator(ListOfFTensOfSeconds);
-        while (tempEnumerator4.MoveNext())
+        foreach (GUITexture guitextureF in ListOfFTensOfSeconds)
         {
-            guitextureF = (GUITexture)tempEnumerator4.Current;
             guitextureF.guiTexture.texture = ListOfNumberTextures[j];
             j++;
         }

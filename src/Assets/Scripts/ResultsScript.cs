@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using UnityScript.Lang;
 
 [System.Serializable]
 public class ResultsScript : MonoBehaviour
@@ -332,8 +331,8 @@ public class ResultsScript : MonoBehaviour
 
             MoneyEarned = MaxMoneyFromRace;
             MoneyEarned = MoneyEarned-(Position*100);
-            MoneyEarned = MoneyEarned-(UnityBuiltins.parseInt(RaceTimeFloat)*1);
-            MoneyEarned = MoneyEarned-(UnityBuiltins.parseInt(FastestLapTimeFloat)*1);
+            MoneyEarned = MoneyEarned-(int)RaceTimeFloat;
+            MoneyEarned = MoneyEarned-(int)FastestLapTimeFloat;
 
             if(MoneyEarned < 100)
                 MoneyEarned = 100;
@@ -383,8 +382,8 @@ public class ResultsScript : MonoBehaviour
             OneTenthOfSeconds2 = OneTenthOfSeconds2%10;
 
             MoneyEarned = MaxMoneyFromRace;
-            MoneyEarned = MoneyEarned-(UnityBuiltins.parseInt(RaceTimeFloat)*1);
-            MoneyEarned = MoneyEarned-(UnityBuiltins.parseInt(FastestLapTimeFloat)*1);
+            MoneyEarned = MoneyEarned-(int)RaceTimeFloat;
+            MoneyEarned = MoneyEarned-(int)FastestLapTimeFloat;
 
             if(MoneyEarned < 100)
                 MoneyEarned = 100;
@@ -430,7 +429,7 @@ public class ResultsScript : MonoBehaviour
             MoneyEarned = MaxMoneyFromRace;
             MoneyEarned = MoneyEarned-(Position*100);
 
-            MoneyEarned = MoneyEarned+(UnityBuiltins.parseInt(RaceTimeFloat)*1);
+            MoneyEarned = MoneyEarned+(int)RaceTimeFloat;
 
             if(MoneyEarned < 100)
                 MoneyEarned = 100;
