@@ -142,38 +142,38 @@ public partial class LapTimeManagerScript : MonoBehaviour
                 NumberOfLaps = 2;
             else if (ChosenTrackNumber == 3)
                 NumberOfLaps = 2;
-            ((Component)GUITextureHolderFastestLapTimeLabel).gameObject.SetActive(true);
+            GUITextureHolderFastestLapTimeLabel.gameObject.SetActive(true);
             GUITextureHolderFastestLapTimeDigitsGameObject.gameObject.SetActive(true);
             SetFastestLapTimeDigitGUITexturesPosition();
-            ((Component)ListOfFMinutes[0]).gameObject.SetActive(true);
-            ((Component)ListOfFTensOfSeconds[0]).gameObject.SetActive(true);
-            ((Component)ListOfFOnesOfSeconds[0]).gameObject.SetActive(true);
-            ((Component)ListOfFOneTenthOfSeconds[0]).gameObject.SetActive(true);
-            FPreviousActiveMinutesGameObject = ((Component)ListOfFMinutes[0]).gameObject;
-            FPreviousActiveTensOfSecondsGameObject = ((Component)ListOfFTensOfSeconds[0]).gameObject;
-            FPreviousActiveOnesOfSecondsGameObject = ((Component)ListOfFOnesOfSeconds[0]).gameObject;
+            ListOfFMinutes[0].gameObject.SetActive(true);
+            ListOfFTensOfSeconds[0].gameObject.SetActive(true);
+            ListOfFOnesOfSeconds[0].gameObject.SetActive(true);
+            ListOfFOneTenthOfSeconds[0].gameObject.SetActive(true);
+            FPreviousActiveMinutesGameObject = ListOfFMinutes[0].gameObject;
+            FPreviousActiveTensOfSecondsGameObject = ListOfFTensOfSeconds[0].gameObject;
+            FPreviousActiveOnesOfSecondsGameObject = ListOfFOnesOfSeconds[0].gameObject;
             FPreviousActiveOneTenthOfSecondsGameObject =
-                ((Component)ListOfFOneTenthOfSeconds[0]).gameObject;
+                ListOfFOneTenthOfSeconds[0].gameObject;
             GUITextureHolderEliminationTimerDigitsGameObject.gameObject.SetActive(false);
-            ((Component)GUITextureHolderEliminationTimerLabel).gameObject.SetActive(false);
-            ((Component)GUITextureHolderPositionLabel).gameObject.SetActive(true);
-            ((Component)GUITextureHolderPositionLabel).guiTexture.texture =
-                ((Texture)ListOfPositionTextures[PositionForCar - 1]);
+            GUITextureHolderEliminationTimerLabel.gameObject.SetActive(false);
+            GUITextureHolderPositionLabel.gameObject.SetActive(true);
+            GUITextureHolderPositionLabel.guiTexture.texture =
+                ListOfPositionTextures[PositionForCar - 1];
             SetPositionLabelPosition();
-            ((Component)GUITextureHolderLapNumberLabel).gameObject.SetActive(true);
+            GUITextureHolderLapNumberLabel.gameObject.SetActive(true);
             GUITextureHolderRaceTimeDigitsGameObject.gameObject.SetActive(true);
-            ((Component)GUITextureHolderRaceTimeLabel).gameObject.SetActive(true);
+            GUITextureHolderRaceTimeLabel.gameObject.SetActive(true);
             SetRaceTimeDigitGUITexturesPosition();
             SetRaceTimeLabelPosition();
-            ((Component)ListOfRMinutes[0]).gameObject.SetActive(true);
-            ((Component)ListOfRTensOfSeconds[0]).gameObject.SetActive(true);
-            ((Component)ListOfROnesOfSeconds[0]).gameObject.SetActive(true);
-            ((Component)ListOfROneTenthOfSeconds[0]).gameObject.SetActive(true);
-            RPreviousActiveMinutesGameObject = ((Component)ListOfRMinutes[0]).gameObject;
-            RPreviousActiveTensOfSecondsGameObject = ((Component)ListOfRTensOfSeconds[0]).gameObject;
-            RPreviousActiveOnesOfSecondsGameObject = ((Component)ListOfROnesOfSeconds[0]).gameObject;
+            ListOfRMinutes[0].gameObject.SetActive(true);
+            ListOfRTensOfSeconds[0].gameObject.SetActive(true);
+            ListOfROnesOfSeconds[0].gameObject.SetActive(true);
+            ListOfROneTenthOfSeconds[0].gameObject.SetActive(true);
+            RPreviousActiveMinutesGameObject = ListOfRMinutes[0].gameObject;
+            RPreviousActiveTensOfSecondsGameObject = ListOfRTensOfSeconds[0].gameObject;
+            RPreviousActiveOnesOfSecondsGameObject = ListOfROnesOfSeconds[0].gameObject;
             RPreviousActiveOneTenthOfSecondsGameObject =
-                ((Component)ListOfROneTenthOfSeconds[0]).gameObject;
+                ListOfROneTenthOfSeconds[0].gameObject;
             int playerGridIndex = PositionForCar - 1;
             float posX = ArrayOfPosAndRotAtStart[playerGridIndex][0];
             float posY = ArrayOfPosAndRotAtStart[playerGridIndex][1];
@@ -183,22 +183,21 @@ public partial class LapTimeManagerScript : MonoBehaviour
             ChosenCarObject.transform.rotation = Quaternion.Euler(0, rotY, 0);
             ChosenCarObject.SetActive(true);
             ScriptForCamera.target = ChosenCarObject.transform;
-            ScriptForCar = ((CarScript)(ChosenCarObject.GetComponent("CarScript")));
+            ScriptForCar = (CarScript)ChosenCarObject.GetComponent("CarScript");
             int activatedCount = 0;
             for (int i = 0; i < ListOfCarAIGameObjects.Count; i++)
                 if (i != ChosenCarNumber)
                 {
                     ListOfChosenCarAIGameObjects.Add(
                         ListOfCarAIGameObjects[i]);
-                    ((GameObject)ListOfChosenCarAIGameObjects[activatedCount]).SetActive(true);
+                    ListOfChosenCarAIGameObjects[activatedCount].SetActive(true);
                     activatedCount++;
                 }
             ArrayOfScriptForChosenCarAIs = new CarAIScript[3];
             int scriptIndex = 0;
             foreach (GameObject chosenCarAIGameObject in ListOfChosenCarAIGameObjects)
             {
-                ArrayOfScriptForChosenCarAIs[scriptIndex] = ((CarAIScript) ((chosenCarAIGameObject)
-                    .GetComponent("CarAIScript")));
+                ArrayOfScriptForChosenCarAIs[scriptIndex] = (CarAIScript)chosenCarAIGameObject.GetComponent("CarAIScript");
                 ArrayOfScriptForChosenCarAIs[scriptIndex].IndexValueGivenAtStart = scriptIndex;
                 scriptIndex++;
             }
@@ -217,9 +216,9 @@ public partial class LapTimeManagerScript : MonoBehaviour
                 posY = ArrayOfPosAndRotAtStart[gridSlots[i]][1];
                 posZ = ArrayOfPosAndRotAtStart[gridSlots[i]][2];
                 rotY = ArrayOfPosAndRotAtStart[gridSlots[i]][3];
-                ((GameObject)ListOfChosenCarAIGameObjects[i]).transform.position =
+                ListOfChosenCarAIGameObjects[i].transform.position =
                     new Vector3(posX, posY, posZ);
-                ((GameObject)ListOfChosenCarAIGameObjects[i]).transform.rotation =
+                ListOfChosenCarAIGameObjects[i].transform.rotation =
                     Quaternion.Euler(0, rotY, 0);
                 ArrayOfScriptForChosenCarAIs[i].PositionForCarAIInGrid = gridSlots[i];
             }
@@ -361,34 +360,34 @@ public partial class LapTimeManagerScript : MonoBehaviour
             NumberOfLaps = 2;
             PositionForCar = 1;
             GUITextureHolderEliminationTimerDigitsGameObject.gameObject.SetActive(false);
-            ((Component)GUITextureHolderEliminationTimerLabel).gameObject.SetActive(false);
-            ((Component)GUITextureHolderPositionLabel).gameObject.SetActive(false);
-            ((Component)GUITextureHolderLapNumberLabel).gameObject.SetActive(true);
+            GUITextureHolderEliminationTimerLabel.gameObject.SetActive(false);
+            GUITextureHolderPositionLabel.gameObject.SetActive(false);
+            GUITextureHolderLapNumberLabel.gameObject.SetActive(true);
             GUITextureHolderRaceTimeDigitsGameObject.gameObject.SetActive(true);
-            ((Component)GUITextureHolderRaceTimeLabel).gameObject.SetActive(true);
+            GUITextureHolderRaceTimeLabel.gameObject.SetActive(true);
             SetRaceTimeDigitGUITexturesPosition();
             SetRaceTimeLabelPosition();
-            ((Component)ListOfRMinutes[0]).gameObject.SetActive(true);
-            ((Component)ListOfRTensOfSeconds[0]).gameObject.SetActive(true);
-            ((Component)ListOfROnesOfSeconds[0]).gameObject.SetActive(true);
-            ((Component)ListOfROneTenthOfSeconds[0]).gameObject.SetActive(true);
-            RPreviousActiveMinutesGameObject = ((Component)ListOfRMinutes[0]).gameObject;
-            RPreviousActiveTensOfSecondsGameObject = ((Component)ListOfRTensOfSeconds[0]).gameObject;
-            RPreviousActiveOnesOfSecondsGameObject = ((Component)ListOfROnesOfSeconds[0]).gameObject;
+            ListOfRMinutes[0].gameObject.SetActive(true);
+            ListOfRTensOfSeconds[0].gameObject.SetActive(true);
+            ListOfROnesOfSeconds[0].gameObject.SetActive(true);
+            ListOfROneTenthOfSeconds[0].gameObject.SetActive(true);
+            RPreviousActiveMinutesGameObject = ListOfRMinutes[0].gameObject;
+            RPreviousActiveTensOfSecondsGameObject = ListOfRTensOfSeconds[0].gameObject;
+            RPreviousActiveOnesOfSecondsGameObject = ListOfROnesOfSeconds[0].gameObject;
             RPreviousActiveOneTenthOfSecondsGameObject =
-                ((Component)ListOfROneTenthOfSeconds[0]).gameObject;
-            ((Component)GUITextureHolderFastestLapTimeLabel).gameObject.SetActive(true);
+                ListOfROneTenthOfSeconds[0].gameObject;
+            GUITextureHolderFastestLapTimeLabel.gameObject.SetActive(true);
             GUITextureHolderFastestLapTimeDigitsGameObject.gameObject.SetActive(true);
             SetFastestLapTimeDigitGUITexturesPosition();
-            ((Component)ListOfFMinutes[0]).gameObject.SetActive(true);
-            ((Component)ListOfFTensOfSeconds[0]).gameObject.SetActive(true);
-            ((Component)ListOfFOnesOfSeconds[0]).gameObject.SetActive(true);
-            ((Component)ListOfFOneTenthOfSeconds[0]).gameObject.SetActive(true);
-            FPreviousActiveMinutesGameObject = ((Component)ListOfFMinutes[0]).gameObject;
-            FPreviousActiveTensOfSecondsGameObject = ((Component)ListOfFTensOfSeconds[0]).gameObject;
-            FPreviousActiveOnesOfSecondsGameObject = ((Component)ListOfFOnesOfSeconds[0]).gameObject;
+            ListOfFMinutes[0].gameObject.SetActive(true);
+            ListOfFTensOfSeconds[0].gameObject.SetActive(true);
+            ListOfFOnesOfSeconds[0].gameObject.SetActive(true);
+            ListOfFOneTenthOfSeconds[0].gameObject.SetActive(true);
+            FPreviousActiveMinutesGameObject = ListOfFMinutes[0].gameObject;
+            FPreviousActiveTensOfSecondsGameObject = ListOfFTensOfSeconds[0].gameObject;
+            FPreviousActiveOnesOfSecondsGameObject = ListOfFOnesOfSeconds[0].gameObject;
             FPreviousActiveOneTenthOfSecondsGameObject =
-                ((Component)ListOfFOneTenthOfSeconds[0]).gameObject;
+                ListOfFOneTenthOfSeconds[0].gameObject;
             int playerGridIndex = PositionForCar - 1;
             float posX = ArrayOfPosAndRotAtStart[playerGridIndex][0];
             float posY = ArrayOfPosAndRotAtStart[playerGridIndex][1];
@@ -398,7 +397,7 @@ public partial class LapTimeManagerScript : MonoBehaviour
             ChosenCarObject.transform.rotation = Quaternion.Euler(0, rotY, 0);
             ChosenCarObject.SetActive(true);
             ScriptForCamera.target = ChosenCarObject.transform;
-            ScriptForCar = ((CarScript)(ChosenCarObject.GetComponent("CarScript")));
+            ScriptForCar = (CarScript)ChosenCarObject.GetComponent("CarScript");
             if (ChosenTrackNumber == 0)
             {
                 ScriptForCar.TurningAmount = ArrayOfCarSettingsForTrack0[0];
@@ -445,37 +444,37 @@ public partial class LapTimeManagerScript : MonoBehaviour
             EliminationMaxTime = 45;
             EliminationCurrentTime = EliminationMaxTime;
             PositionForCar = 4;
-            ((Component)GUITextureHolderPositionLabel).gameObject.SetActive(true);
-            ((Component)GUITextureHolderPositionLabel).guiTexture.texture =
-                ((Texture)ListOfPositionTextures[PositionForCar - 1]);
+            GUITextureHolderPositionLabel.gameObject.SetActive(true);
+            GUITextureHolderPositionLabel.guiTexture.texture =
+                ListOfPositionTextures[PositionForCar - 1];
             SetPositionLabelPosition();
             GUITextureHolderFastestLapTimeDigitsGameObject.gameObject.SetActive(false);
-            ((Component)GUITextureHolderFastestLapTimeLabel).gameObject.SetActive(false);
-            ((Component)GUITextureHolderEliminationTimerLabel).gameObject.SetActive(true);
+            GUITextureHolderFastestLapTimeLabel.gameObject.SetActive(false);
+            GUITextureHolderEliminationTimerLabel.gameObject.SetActive(true);
             GUITextureHolderEliminationTimerDigitsGameObject.gameObject.SetActive(true);
             SetEliminationTimerDigitGUITexturesPosition();
-            ((Component)ListOfEMinutes[0]).gameObject.SetActive(true);
-            ((Component)ListOfETensOfSeconds[4]).gameObject.SetActive(true);
-            ((Component)ListOfEOnesOfSeconds[5]).gameObject.SetActive(true);
-            ((Component)ListOfEOneTenthOfSeconds[0]).gameObject.SetActive(true);
-            EPreviousActiveMinutesGameObject = ((Component)ListOfEMinutes[0]).gameObject;
-            EPreviousActiveTensOfSecondsGameObject = ((Component)ListOfETensOfSeconds[4]).gameObject;
-            EPreviousActiveOnesOfSecondsGameObject = ((Component)ListOfEOnesOfSeconds[5]).gameObject;
+            ListOfEMinutes[0].gameObject.SetActive(true);
+            ListOfETensOfSeconds[4].gameObject.SetActive(true);
+            ListOfEOnesOfSeconds[5].gameObject.SetActive(true);
+            ListOfEOneTenthOfSeconds[0].gameObject.SetActive(true);
+            EPreviousActiveMinutesGameObject = ListOfEMinutes[0].gameObject;
+            EPreviousActiveTensOfSecondsGameObject = ListOfETensOfSeconds[4].gameObject;
+            EPreviousActiveOnesOfSecondsGameObject = ListOfEOnesOfSeconds[5].gameObject;
             EPreviousActiveOneTenthOfSecondsGameObject =
-                ((Component)ListOfEOneTenthOfSeconds[0]).gameObject;
+                ListOfEOneTenthOfSeconds[0].gameObject;
             GUITextureHolderRaceTimeDigitsGameObject.gameObject.SetActive(true);
-            ((Component)GUITextureHolderRaceTimeLabel).gameObject.SetActive(true);
+            GUITextureHolderRaceTimeLabel.gameObject.SetActive(true);
             SetRaceTimeDigitGUITexturesPosition();
             SetRaceTimeLabelPosition();
-            ((Component)ListOfRMinutes[0]).gameObject.SetActive(true);
-            ((Component)ListOfRTensOfSeconds[0]).gameObject.SetActive(true);
-            ((Component)ListOfROnesOfSeconds[0]).gameObject.SetActive(true);
-            ((Component)ListOfROneTenthOfSeconds[0]).gameObject.SetActive(true);
-            RPreviousActiveMinutesGameObject = ((Component)ListOfFMinutes[0]).gameObject;
-            RPreviousActiveTensOfSecondsGameObject = ((Component)ListOfFTensOfSeconds[0]).gameObject;
-            RPreviousActiveOnesOfSecondsGameObject = ((Component)ListOfFOnesOfSeconds[0]).gameObject;
+            ListOfRMinutes[0].gameObject.SetActive(true);
+            ListOfRTensOfSeconds[0].gameObject.SetActive(true);
+            ListOfROnesOfSeconds[0].gameObject.SetActive(true);
+            ListOfROneTenthOfSeconds[0].gameObject.SetActive(true);
+            RPreviousActiveMinutesGameObject = ListOfFMinutes[0].gameObject;
+            RPreviousActiveTensOfSecondsGameObject = ListOfFTensOfSeconds[0].gameObject;
+            RPreviousActiveOnesOfSecondsGameObject = ListOfFOnesOfSeconds[0].gameObject;
             RPreviousActiveOneTenthOfSecondsGameObject =
-                ((Component)ListOfFOneTenthOfSeconds[0]).gameObject;
+                ListOfFOneTenthOfSeconds[0].gameObject;
             int playerGridIndex = PositionForCar - 1;
             float posX = ArrayOfPosAndRotAtStart[playerGridIndex][0];
             float posY = ArrayOfPosAndRotAtStart[playerGridIndex][1];
@@ -485,22 +484,21 @@ public partial class LapTimeManagerScript : MonoBehaviour
             ChosenCarObject.transform.rotation = Quaternion.Euler(0, rotY, 0);
             ChosenCarObject.SetActive(true);
             ScriptForCamera.target = ChosenCarObject.transform;
-            ScriptForCar = ((CarScript)(ChosenCarObject.GetComponent("CarScript")));
+            ScriptForCar = (CarScript)ChosenCarObject.GetComponent("CarScript");
             int activatedCount = 0;
             for (int i = 0; i < ListOfCarAIGameObjects.Count; i++)
                 if (i != ChosenCarNumber)
                 {
                     ListOfChosenCarAIGameObjects.Add(
                         ListOfCarAIGameObjects[i]);
-                    ((GameObject)ListOfChosenCarAIGameObjects[activatedCount]).SetActive(true);
+                    ListOfChosenCarAIGameObjects[activatedCount].SetActive(true);
                     activatedCount++;
                 }
             ArrayOfScriptForChosenCarAIs = new CarAIScript[3];
             int scriptIndex = 0;
             foreach (GameObject chosenCarAIGameObject in ListOfChosenCarAIGameObjects)
             {
-                ArrayOfScriptForChosenCarAIs[scriptIndex] = ((CarAIScript) ((chosenCarAIGameObject)
-                    .GetComponent("CarAIScript")));
+                ArrayOfScriptForChosenCarAIs[scriptIndex] = (CarAIScript)chosenCarAIGameObject.GetComponent("CarAIScript");
                 ArrayOfScriptForChosenCarAIs[scriptIndex].IndexValueGivenAtStart = scriptIndex;
                 scriptIndex++;
             }
@@ -519,9 +517,9 @@ public partial class LapTimeManagerScript : MonoBehaviour
                 posY = ArrayOfPosAndRotAtStart[gridSlots[i]][1];
                 posZ = ArrayOfPosAndRotAtStart[gridSlots[i]][2];
                 rotY = ArrayOfPosAndRotAtStart[gridSlots[i]][3];
-                ((GameObject)ListOfChosenCarAIGameObjects[i]).transform.position =
+                ListOfChosenCarAIGameObjects[i].transform.position =
                     new Vector3(posX, posY, posZ);
-                ((GameObject)ListOfChosenCarAIGameObjects[i]).transform.rotation =
+                ListOfChosenCarAIGameObjects[i].transform.rotation =
                     Quaternion.Euler(0, rotY, 0);
                 ArrayOfScriptForChosenCarAIs[i].PositionForCarAIInGrid = gridSlots[i];
             }
@@ -680,12 +678,12 @@ public partial class LapTimeManagerScript : MonoBehaviour
             ArrayOfLapNumberTextures[3] = ListOfLapNumberTextures[8];
         }
 
-        ((Component)GUITextureHolderLapNumberLabel).guiTexture.texture = ArrayOfLapNumberTextures[0];
-        RPreviousActiveMinutesGameObject = ((Component)ListOfRMinutes[0]).gameObject;
-        RPreviousActiveTensOfSecondsGameObject = ((Component)ListOfRTensOfSeconds[0]).gameObject;
-        RPreviousActiveOnesOfSecondsGameObject = ((Component)ListOfROnesOfSeconds[0]).gameObject;
+        GUITextureHolderLapNumberLabel.guiTexture.texture = ArrayOfLapNumberTextures[0];
+        RPreviousActiveMinutesGameObject = ListOfRMinutes[0].gameObject;
+        RPreviousActiveTensOfSecondsGameObject = ListOfRTensOfSeconds[0].gameObject;
+        RPreviousActiveOnesOfSecondsGameObject = ListOfROnesOfSeconds[0].gameObject;
         RPreviousActiveOneTenthOfSecondsGameObject =
-            ((Component)ListOfROneTenthOfSeconds[0]).gameObject;
+            ListOfROneTenthOfSeconds[0].gameObject;
         if (ChosenTrackNumber == 0)
         {
             TouchInput.BoostBarAmount = 0.16666667f;

@@ -11,8 +11,8 @@ public partial class LapTimeManagerScript : MonoBehaviour
 		GUITextureEHolderTensOfSeconds = ((GUITexture)GameObject.Find("GUITextures/EliminationTimerDigits/TensOfSeconds").GetComponent(typeof(GUITexture)));
 		GUITextureEHolderOneTenthOfSeconds = ((GUITexture)GameObject.Find("GUITextures/EliminationTimerDigits/OneTenthOfSeconds").GetComponent(typeof(GUITexture)));
 		
-		GUITextureEHolderDoublePointFirst.guiTexture.texture = (Texture)((Texture2D)Resources.Load("Numbers/DoublePoint", typeof(Texture2D)));
-		GUITextureEHolderDoublePointSecond.guiTexture.texture = (Texture)((Texture2D)Resources.Load("Numbers/DoublePoint", typeof(Texture2D)));
+		GUITextureEHolderDoublePointFirst.guiTexture.texture = (Texture2D)Resources.Load("Numbers/DoublePoint", typeof(Texture2D));
+		GUITextureEHolderDoublePointSecond.guiTexture.texture = (Texture2D)Resources.Load("Numbers/DoublePoint", typeof(Texture2D));
 		
 		{
 			ListOfEMinutes.Add((GUITexture)GameObject.Find("GUITextures/EliminationTimerDigits/Minutes/0").GetComponent(typeof(GUITexture)));
@@ -110,28 +110,28 @@ public partial class LapTimeManagerScript : MonoBehaviour
 		int counter = 0;
 		foreach(GUITexture i in ListOfEMinutes)
 		{
-			i.guiTexture.texture = (Texture)ListOfNumberTextures[counter];
+			i.guiTexture.texture = ListOfNumberTextures[counter];
 			counter++;
 		}
 		
 		counter = 0;
 		foreach(GUITexture i in ListOfEOnesOfSeconds)
 		{
-			i.guiTexture.texture = (Texture)ListOfNumberTextures[counter];
+			i.guiTexture.texture = ListOfNumberTextures[counter];
 			counter++;
 		}
 		
 		counter = 0;
 		foreach(GUITexture i in ListOfEOneTenthOfSeconds)
 		{
-			i.guiTexture.texture = (Texture)ListOfNumberTextures[counter];
+			i.guiTexture.texture = ListOfNumberTextures[counter];
 			counter++;
 		}
 		
 		counter = 0;
 		foreach(GUITexture i in ListOfETensOfSeconds)
 		{
-			i.guiTexture.texture = (Texture)ListOfNumberTextures[counter];
+			i.guiTexture.texture = ListOfNumberTextures[counter];
 			counter++;
 		}
 	}
@@ -145,7 +145,7 @@ public partial class LapTimeManagerScript : MonoBehaviour
 		int counter = 0;
 		foreach(GUITexture i in ListOfStartingLightNumbers)
 		{
-			i.guiTexture.texture = (Texture)((Texture2D)Resources.Load("StartingLightNumbers/" + counter.ToString(), typeof(Texture2D)));
+			i.guiTexture.texture = (Texture2D)Resources.Load("StartingLightNumbers/" + counter.ToString(), typeof(Texture2D));
 			i.gameObject.SetActive(false);
 			counter++;
 		}

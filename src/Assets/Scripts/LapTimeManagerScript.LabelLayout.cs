@@ -57,13 +57,13 @@ public partial class LapTimeManagerScript : MonoBehaviour
 	{
 		float x = default(float);
 		float y = default(float);
-		if (RaceMode == (int)RaceModeType.Normal) {
+		if (RaceMode == RaceModeType.Normal) {
 			x = 0f;
 			y = 0.87f;
-		} else if (RaceMode == (int)RaceModeType.TimeTrial) {
+		} else if (RaceMode == RaceModeType.TimeTrial) {
 			x = 0f;
 			y = 0.87f;
-		} else if (RaceMode == (int)RaceModeType.Elimination) {
+		} else if (RaceMode == RaceModeType.Elimination) {
 			x = 0f;
 			y = 0.94f;
 		}
@@ -79,10 +79,10 @@ public partial class LapTimeManagerScript : MonoBehaviour
 	{
 		float x = default(float);
 		float y = default(float);
-		if (RaceMode == (int)RaceModeType.Normal) {
+		if (RaceMode == RaceModeType.Normal) {
 			x = 0f;
 			y = 0.73f;
-		} else if (RaceMode == (int)RaceModeType.Elimination) {
+		} else if (RaceMode == RaceModeType.Elimination) {
 			x = 0f;
 			y = 0.87f;
 		}

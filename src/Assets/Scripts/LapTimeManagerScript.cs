@@ -28,8 +28,8 @@ public partial class LapTimeManagerScript : MonoBehaviour {
 			NumberOfCarsEliminated ++;
 		}
 		
-		EMinutes = (int)((int)EliminationCurrentTime / 60);
-		ESeconds = (int)((int)EliminationCurrentTime % 60);
+		EMinutes = (int)EliminationCurrentTime / 60;
+		ESeconds = (int)EliminationCurrentTime % 60;
 		
 		ETensOfSeconds = ESeconds / 10;
 		EOnesOfSeconds = ESeconds % 10;
