@@ -428,12 +428,11 @@ public partial class LapTimeManagerScript : MonoBehaviour
 	{
 		int indexNumber;
 		var i = 0;
-		var isAiCar = true;
 		var howManyWaypointsApartBeforeSpeedingUp = 2;
 		var percentageToSpeedUp = 1.5f;
 		for (i = 0; i < ArrayOfCarIsAheadCarAIs.Length; i++)
 		{
-			if (ArrayOfCarIsAheadCarAIs[i] == isAiCar)
+			if (ArrayOfCarIsAheadCarAIs[i])
 			{
 				indexNumber = Mathf.Abs(ArrayOfScriptForChosenCarAIs[i].NextWaypointIndex - CarScript.NextWaypointIndex);
 				if (indexNumber >= howManyWaypointsApartBeforeSpeedingUp)

@@ -69,7 +69,6 @@ public class MainScript : MonoBehaviour
 		// Draw menu
 		public void OnGUI()
 		{
-		bool ShowAd = true;
 		
 			// To get score size on differend resolution
 			sw = Screen.width;
@@ -156,7 +155,7 @@ public class MainScript : MonoBehaviour
 				CookieDetailsButtonIsPressed = false;
 			}
 			
-			if (ShowMyAd == ShowAd)
+			if (ShowMyAd)
 			{
 			float ImageWidthRelative = (sw*0.10f);
 			float ImageHeightRelative = (sh*0.48f);
@@ -304,7 +303,6 @@ public class MainScript : MonoBehaviour
 		}
 		
 		public bool showCookieDialog(){
-			bool CookieDialogResult;
 			// Check if user has already run the cookie dialog
 			if (PlayerPrefs.GetInt("CookiesAccepted", 0) == 0){ // User hasn't accepted cookies yet
 
@@ -364,8 +362,7 @@ public class MainScript : MonoBehaviour
 						   {
 							   if(CookieCountriesISO[i].Equals(simCountry))
 								   {
-									CookieDialogResult = true; //SIM country MATCH!
-									return CookieDialogResult;
+									return true; //SIM country MATCH!
 								   }
 						   }
 					   }
@@ -386,8 +383,7 @@ public class MainScript : MonoBehaviour
 								for(int i = 0; i < CookieCountriesISO.Count; i++){
 									if(CookieCountriesISO[i].Equals(networkCountry)== true)
 									{
-									CookieDialogResult = true; //NETWORK country MATCH!
-									return CookieDialogResult;
+									return true; //NETWORK country MATCH!
 									}
 								}
 							}
@@ -411,8 +407,7 @@ public class MainScript : MonoBehaviour
 						}
 						else if (timeZoneId.Contains("euro") == true)
 						{
-							CookieDialogResult = true; // Device current time zone has "euro" in its id. Device in EU detected!
-							return CookieDialogResult;
+							return true; // Device current time zone has "euro" in its id. Device in EU detected!
 						}
 					}
 					catch (Exception e){
@@ -426,8 +421,7 @@ public class MainScript : MonoBehaviour
 						}
 						else if (timeZoneId.Contains("europe") == true)
 						{
-							CookieDialogResult = true; // Device current time zone has "europe" in its id. Device in EU detected!
-							return CookieDialogResult;
+							return true; // Device current time zone has "europe" in its id. Device in EU detected!
 						}
 					}
 					catch (Exception e){
@@ -435,32 +429,28 @@ public class MainScript : MonoBehaviour
 					}
 					
 					if(exception == true){
-						CookieDialogResult = true; //Country could not be determined, show the dialog to be safe.
-						return CookieDialogResult;
+						return true; //Country could not be determined, show the dialog to be safe.
 						}
 						
 						//not EU user
-						CookieDialogResult = false;
-						return CookieDialogResult;
+						return false;
     }
 			
 				else{
-				CookieDialogResult = false; // User has already accepted cookies
-				return CookieDialogResult;
+				return false; // User has already accepted cookies
 				}
 		}
 		
 		// Called before start
 		public void Awake()
 		{
-		bool ShowAd = true;
 		
 		
 			// Decide whether to draw cookie window and/or ads
 			if (showCookieDialog() == true) drawCookieWindow = true;
 			ShowMyAd = true;
 		
-			if (ShowMyAd == ShowAd)
+			if (ShowMyAd)
 			{
 			// Banner and interstitial implementation through AddMobAndroid plugin
 			// Prod 2 banner
@@ -492,7 +482,7 @@ public class MainScript : MonoBehaviour
 				// Call Jukebox
 				JukeboxScript.instance.Play();
 			
-				if (JukeboxScript.instance.AudioSourceMenuBackgroundMusic.isPlaying == ShowAd)
+				if (JukeboxScript.instance.AudioSourceMenuBackgroundMusic.isPlaying)
 				{
 				float BackgroundMusicVolume = JukeboxScript.instance.AudioSourceMenuBackgroundMusic.volume;
 				float MaxBackgroundMusicVolume = JukeboxScript.instance.MaxBackgroundMusicVolume;

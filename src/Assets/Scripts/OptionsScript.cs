@@ -158,8 +158,7 @@ public class OptionsScript : MonoBehaviour
 			{
 			if (JukeboxScript.instance != null && JukeboxScript.instance.AudioSourceMenuBackgroundMusic.isPlaying == true)
 				{
-				float x = JukeboxScript.instance.MaxBackgroundMusicVolume;
-				if(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.volume < x) StartCoroutine(JukeboxScript.instance.FadeMenuBackgroundMusicIn());
+				if(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.volume < JukeboxScript.instance.MaxBackgroundMusicVolume) StartCoroutine(JukeboxScript.instance.FadeMenuBackgroundMusicIn());
 				}
 			}
 		

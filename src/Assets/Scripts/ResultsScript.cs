@@ -64,7 +64,6 @@ public class ResultsScript : MonoBehaviour
     
     public void OnGUI()
     {
-        var boolTrue = true;
 
         sw = Screen.width;
         sh = Screen.height;
@@ -121,7 +120,7 @@ public class ResultsScript : MonoBehaviour
 
             if(RaceType == "Career")
             {
-                if(CareerLevelPassed == boolTrue)
+                if(CareerLevelPassed)
                 {
                     GUI.DrawTexture(new Rect(sw*width1, sh*0.58f, sw*height1, sh*yOffset), TextureCareerLevel);
                     GUI.DrawTexture(new Rect(sw*(width1+0.286f), sh*0.58f, sw*height1, sh*yOffset), TextureCareerLevelPassed);
@@ -173,7 +172,7 @@ public class ResultsScript : MonoBehaviour
             
             if(RaceType == "Career")
             {
-                if(CareerLevelPassed == boolTrue)
+                if(CareerLevelPassed)
                 {
                     GUI.DrawTexture(new Rect(sw*width1, sh*0.50f, sw*height1, sh*yOffset), TextureCareerLevel);
                     GUI.DrawTexture(new Rect(sw*(width1+0.286f), sh*0.50f, sw*height1, sh*yOffset), TextureCareerLevelPassed);
@@ -218,7 +217,7 @@ public class ResultsScript : MonoBehaviour
             }
             if(RaceType == "Career")
             {
-                if(CareerLevelPassed == boolTrue)
+                if(CareerLevelPassed)
                 {
                     GUI.DrawTexture(new Rect(sw*width1, sh*0.50f, sw*height1, sh*yOffset), TextureCareerLevel);
                     GUI.DrawTexture(new Rect(sw*(width1+0.286f), sh*0.50f, sw*height1, sh*yOffset), TextureCareerLevelPassed);
@@ -277,7 +276,6 @@ public class ResultsScript : MonoBehaviour
     // Use this for initialization
     public void Awake()
     {
-        var boolTrue = true;
 
         AdMobAndroid.hideBanner(false);
 
@@ -285,7 +283,7 @@ public class ResultsScript : MonoBehaviour
         {
             if(JukeboxScript.instance != null)
             {
-                if(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.isPlaying == boolTrue)
+                if(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.isPlaying)
                 {
                     var maxVolume = JukeboxScript.instance.MaxBackgroundMusicVolume;
 
@@ -346,10 +344,8 @@ public class ResultsScript : MonoBehaviour
                 ArrayOfDigitsInMoneyEarned[i] = tempMoneyEarned%10;
                 tempMoneyEarned = tempMoneyEarned/10;
             }
-            var x = PlayerPrefs.GetInt("Money", 0);
-            x = x+MoneyEarned;
-            PlayerPrefs.SetInt("Money", x);
-            MoneyNow = x;
+            MoneyNow = PlayerPrefs.GetInt("Money", 0)+MoneyEarned;
+            PlayerPrefs.SetInt("Money", MoneyNow);
             NumberOfDigitsInMoneyNow = MoneyNow.ToString().Length;
             ArrayOfDigitsInMoneyNow = new int[NumberOfDigitsInMoneyNow];
             var tempMoneyNow = MoneyNow;
@@ -397,10 +393,8 @@ public class ResultsScript : MonoBehaviour
                 ArrayOfDigitsInMoneyEarned[i] = tempMoneyEarned%10;
                 tempMoneyEarned = tempMoneyEarned/10;
             }
-            var x = PlayerPrefs.GetInt("Money", 0);
-            x = x+MoneyEarned;
-            PlayerPrefs.SetInt("Money", x);
-            MoneyNow = x;
+            MoneyNow = PlayerPrefs.GetInt("Money", 0)+MoneyEarned;
+            PlayerPrefs.SetInt("Money", MoneyNow);
             NumberOfDigitsInMoneyNow = MoneyNow.ToString().Length;
             ArrayOfDigitsInMoneyNow = new int[NumberOfDigitsInMoneyNow];
             var tempMoneyNow = MoneyNow;
@@ -443,10 +437,8 @@ public class ResultsScript : MonoBehaviour
                 ArrayOfDigitsInMoneyEarned[i] = tempMoneyEarned%10;
                 tempMoneyEarned = tempMoneyEarned/10;
             }
-            var x = PlayerPrefs.GetInt("Money", 0);
-            x = x+MoneyEarned;
-            PlayerPrefs.SetInt("Money", x);
-            MoneyNow = x;
+            MoneyNow = PlayerPrefs.GetInt("Money", 0)+MoneyEarned;
+            PlayerPrefs.SetInt("Money", MoneyNow);
             NumberOfDigitsInMoneyNow = MoneyNow.ToString().Length;
             ArrayOfDigitsInMoneyNow = new int[NumberOfDigitsInMoneyNow];
             var tempMoneyNow = MoneyNow;
@@ -536,7 +528,7 @@ public class ResultsScript : MonoBehaviour
             }
 
             // Check Highest Level CareerLevelIndex and increment that.
-            if(CareerLevelPassed == boolTrue)
+            if(CareerLevelPassed)
             {
                 var tempHighestCareerLevel = PlayerPrefs.GetInt("CareerLevelIndexMax", 0);
 

@@ -82,7 +82,6 @@ public class SelectRaceTypeScript : MonoBehaviour
 	
 	public virtual void  Awake ()
 	{
-		const bool ON = true;
 		
 		if(MainScript.InterstitialShownInSelectRaceType == false)
 		{
@@ -94,7 +93,7 @@ public class SelectRaceTypeScript : MonoBehaviour
 
 		if(PlayerPrefs.GetInt("MusicOn", 1) != 0	&& JukeboxScript.instance != null)
 		{
-			if(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.isPlaying == ON) 
+			if(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.isPlaying) 
 			{
 				float originalVolume = JukeboxScript.instance.MaxBackgroundMusicVolume;
 				

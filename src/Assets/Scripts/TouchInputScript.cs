@@ -53,7 +53,6 @@ public class TouchInputScript : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        bool boolTmp = true;
         sw = Screen.width;
         sh = Screen.height;
         BoostBarPos = new Vector2(sw * 0.89f, sh * 0.18f);
@@ -94,7 +93,7 @@ public class TouchInputScript : MonoBehaviour
         ButtonBackHeight = 0.15f;
         if (GUI.Button(new Rect(sw * 0.825f, sh * 0.01f, sw * ButtonBackWidth, sh * ButtonBackHeight), TextureButtonBack, StyleButtonBack))
         {
-            if (GamePaused == boolTmp)
+            if (GamePaused)
             {
                 if (AdMobAndroid.isInterstitalReady())
                 {
