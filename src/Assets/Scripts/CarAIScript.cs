@@ -382,10 +382,10 @@ public class CarAIScript : MonoBehaviour
 	    		WheelDustRCenter.emit = false;
 	    	
 	    
-	    	float WheelDustCorrectedPosition = rigidbody.velocity.magnitude * 0.8f;
+	    	float WheelDustLocalZVelocity = rigidbody.velocity.magnitude * 0.8f;
 	    
 	    	Vector3 wheelDustVelocity = WheelDustRCenter.particleEmitter.localVelocity;
-	    	wheelDustVelocity.z = WheelDustCorrectedPosition;
+	    	wheelDustVelocity.z = WheelDustLocalZVelocity;
 	    	WheelDustRCenter.particleEmitter.localVelocity = wheelDustVelocity;
     }
 }

@@ -448,19 +448,19 @@ public class CarScript : MonoBehaviour {
 		WheelColliderRL.GetGroundHit(out wheelHit3);
 		WheelColliderRR.GetGroundHit(out wheelHit4);
 
-		int SkidmarkInvincibilitySeconds = 16; //Sideways slip limit of the front wheels (more than the limiter means the skidmarks are moved).
-		int WheelSlipSoundInvincibilitySeconds = 11;
+		int SkidmarkSidewaysSlipLimit = 16; //Sideways slip limit of the front wheels (more than the limiter means the skidmarks are moved).
+		int WheelSlipSoundSidewaysSlipLimit = 11;
 		
 		float PositionHeight = 0.25f; //Skidmark spawn height below the wheel.
 		Vector3 PositionCorrection = -WheelColliderFL.transform.up * PositionHeight;
 
-		if(Mathf.Abs(wheelHit.sidewaysSlip) > SkidmarkInvincibilitySeconds)
+		if(Mathf.Abs(wheelHit.sidewaysSlip) > SkidmarkSidewaysSlipLimit)
 		  WheelSkidmarkFL.transform.position = WheelColliderFL.transform.position + PositionCorrection;
-		if(Mathf.Abs(wheelHit2.sidewaysSlip) > SkidmarkInvincibilitySeconds)
+		if(Mathf.Abs(wheelHit2.sidewaysSlip) > SkidmarkSidewaysSlipLimit)
 		  WheelSkidmarkFR.transform.position = WheelColliderFR.transform.position + PositionCorrection;
-		if(Mathf.Abs(wheelHit3.sidewaysSlip) > WheelSlipSoundInvincibilitySeconds)
+		if(Mathf.Abs(wheelHit3.sidewaysSlip) > WheelSlipSoundSidewaysSlipLimit)
 		  WheelSkidmarkRL.transform.position = WheelColliderRL.transform.position + PositionCorrection;
-		if(Mathf.Abs(wheelHit4.sidewaysSlip) > WheelSlipSoundInvincibilitySeconds)
+		if(Mathf.Abs(wheelHit4.sidewaysSlip) > WheelSlipSoundSidewaysSlipLimit)
 		  WheelSkidmarkRR.transform.position = WheelColliderRR.transform.position + PositionCorrection;
 
 	}

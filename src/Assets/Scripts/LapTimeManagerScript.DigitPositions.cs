@@ -31,15 +31,15 @@ public partial class LapTimeManagerScript : MonoBehaviour
 		float DoublepointFirstPositionY = GUITextureRHolderMinutes.transform.position.y;
 		GUITextureRHolderDoublePointFirst.transform.position = new Vector3(GUITextureRHolderDoublePointFirst.transform.position.x, DoublepointFirstPositionY, GUITextureRHolderDoublePointFirst.transform.position.z);
 		
-		float TensOfSecondsPosiitonX = GUITextureRHolderDoublePointFirst.transform.position.x + DigitTempDimensionWidth - 0.02f;
-		GUITextureRHolderTensOfSeconds.transform.position = new Vector3(TensOfSecondsPosiitonX, GUITextureRHolderTensOfSeconds.transform.position.y, GUITextureRHolderTensOfSeconds.transform.position.z);
-		float TensOfSecondsPosiitonY = GUITextureRHolderMinutes.transform.position.y;
-		GUITextureRHolderTensOfSeconds.transform.position = new Vector3(GUITextureRHolderTensOfSeconds.transform.position.x, TensOfSecondsPosiitonY, GUITextureRHolderTensOfSeconds.transform.position.z);
+		float TensOfSecondsPositionX = GUITextureRHolderDoublePointFirst.transform.position.x + DigitTempDimensionWidth - 0.02f;
+		GUITextureRHolderTensOfSeconds.transform.position = new Vector3(TensOfSecondsPositionX, GUITextureRHolderTensOfSeconds.transform.position.y, GUITextureRHolderTensOfSeconds.transform.position.z);
+		float TensOfSecondsPositionY = GUITextureRHolderMinutes.transform.position.y;
+		GUITextureRHolderTensOfSeconds.transform.position = new Vector3(GUITextureRHolderTensOfSeconds.transform.position.x, TensOfSecondsPositionY, GUITextureRHolderTensOfSeconds.transform.position.z);
 		
-		float OnesOfSecondsPosiitonX = GUITextureRHolderTensOfSeconds.transform.position.x + DigitTempDimensionWidth - 0.016f;
-		GUITextureRHolderOnesOfSeconds.transform.position = new Vector3(OnesOfSecondsPosiitonX, GUITextureRHolderOnesOfSeconds.transform.position.y, GUITextureRHolderOnesOfSeconds.transform.position.z);
-		float OnesOfSecondsPosiitonY = GUITextureRHolderMinutes.transform.position.y;
-		GUITextureRHolderOnesOfSeconds.transform.position = new Vector3(GUITextureRHolderOnesOfSeconds.transform.position.x, OnesOfSecondsPosiitonY, GUITextureRHolderOnesOfSeconds.transform.position.z);
+		float OnesOfSecondsPositionX = GUITextureRHolderTensOfSeconds.transform.position.x + DigitTempDimensionWidth - 0.016f;
+		GUITextureRHolderOnesOfSeconds.transform.position = new Vector3(OnesOfSecondsPositionX, GUITextureRHolderOnesOfSeconds.transform.position.y, GUITextureRHolderOnesOfSeconds.transform.position.z);
+		float OnesOfSecondsPositionY = GUITextureRHolderMinutes.transform.position.y;
+		GUITextureRHolderOnesOfSeconds.transform.position = new Vector3(GUITextureRHolderOnesOfSeconds.transform.position.x, OnesOfSecondsPositionY, GUITextureRHolderOnesOfSeconds.transform.position.z);
 		
 		float DoublePointSecondPositionX = GUITextureRHolderOnesOfSeconds.transform.position.x + 0.016f;
 		GUITextureRHolderDoublePointSecond.transform.position = new Vector3(DoublePointSecondPositionX, GUITextureRHolderDoublePointSecond.transform.position.y, GUITextureRHolderDoublePointSecond.transform.position.z);
@@ -68,15 +68,15 @@ public partial class LapTimeManagerScript : MonoBehaviour
 		float DoublepointFirstPositionY = GUITextureFHolderMinutes.transform.position.y;
 		GUITextureFHolderDoublePointFirst.transform.position = new Vector3(GUITextureFHolderDoublePointFirst.transform.position.x, DoublepointFirstPositionY, GUITextureFHolderDoublePointFirst.transform.position.z);
 		
-		float TensOfSecondsPosiitonX = GUITextureFHolderDoublePointFirst.transform.position.x + DigitTempDimensionWidth - 0.02f;
-		GUITextureFHolderTensOfSeconds.transform.position = new Vector3(TensOfSecondsPosiitonX, GUITextureFHolderTensOfSeconds.transform.position.y, GUITextureFHolderTensOfSeconds.transform.position.z);
-		float TensOfSecondsPosiitonY = GUITextureFHolderMinutes.transform.position.y;
-		GUITextureFHolderTensOfSeconds.transform.position = new Vector3(GUITextureFHolderTensOfSeconds.transform.position.x, TensOfSecondsPosiitonY, GUITextureFHolderTensOfSeconds.transform.position.z);
+		float TensOfSecondsPositionX = GUITextureFHolderDoublePointFirst.transform.position.x + DigitTempDimensionWidth - 0.02f;
+		GUITextureFHolderTensOfSeconds.transform.position = new Vector3(TensOfSecondsPositionX, GUITextureFHolderTensOfSeconds.transform.position.y, GUITextureFHolderTensOfSeconds.transform.position.z);
+		float TensOfSecondsPositionY = GUITextureFHolderMinutes.transform.position.y;
+		GUITextureFHolderTensOfSeconds.transform.position = new Vector3(GUITextureFHolderTensOfSeconds.transform.position.x, TensOfSecondsPositionY, GUITextureFHolderTensOfSeconds.transform.position.z);
 		
-		float OnesOfSecondsPosiitonX = GUITextureFHolderTensOfSeconds.transform.position.x + DigitTempDimensionWidth - 0.016f;
-		GUITextureFHolderOnesOfSeconds.transform.position = new Vector3(OnesOfSecondsPosiitonX, GUITextureFHolderOnesOfSeconds.transform.position.y, GUITextureFHolderOnesOfSeconds.transform.position.z);
-		float OnesOfSecondsPosiitonY = GUITextureFHolderMinutes.transform.position.y;
-		GUITextureFHolderOnesOfSeconds.transform.position = new Vector3(GUITextureFHolderOnesOfSeconds.transform.position.x, OnesOfSecondsPosiitonY, GUITextureFHolderOnesOfSeconds.transform.position.z);
+		float OnesOfSecondsPositionX = GUITextureFHolderTensOfSeconds.transform.position.x + DigitTempDimensionWidth - 0.016f;
+		GUITextureFHolderOnesOfSeconds.transform.position = new Vector3(OnesOfSecondsPositionX, GUITextureFHolderOnesOfSeconds.transform.position.y, GUITextureFHolderOnesOfSeconds.transform.position.z);
+		float OnesOfSecondsPositionY = GUITextureFHolderMinutes.transform.position.y;
+		GUITextureFHolderOnesOfSeconds.transform.position = new Vector3(GUITextureFHolderOnesOfSeconds.transform.position.x, OnesOfSecondsPositionY, GUITextureFHolderOnesOfSeconds.transform.position.z);
 		
 		float DoublePointSecondPositionX = GUITextureFHolderOnesOfSeconds.transform.position.x + 0.016f;
 		GUITextureFHolderDoublePointSecond.transform.position = new Vector3(DoublePointSecondPositionX, GUITextureFHolderDoublePointSecond.transform.position.y, GUITextureFHolderDoublePointSecond.transform.position.z);
@@ -105,15 +105,15 @@ public partial class LapTimeManagerScript : MonoBehaviour
 		float DoublepointFirstPositionY = RacetimerY;
 		GUITextureEHolderDoublePointFirst.transform.position = new Vector3(GUITextureEHolderDoublePointFirst.transform.position.x, DoublepointFirstPositionY, GUITextureEHolderDoublePointFirst.transform.position.z);
 		
-		float TensOfSecondsPosiitonX = GUITextureEHolderDoublePointFirst.transform.position.x + DigitTempDimensionWidth - 0.02f;
-		GUITextureEHolderTensOfSeconds.transform.position = new Vector3(TensOfSecondsPosiitonX, GUITextureEHolderTensOfSeconds.transform.position.y, GUITextureEHolderTensOfSeconds.transform.position.z);
-		float TensOfSecondsPosiitonY = RacetimerY;
-		GUITextureEHolderTensOfSeconds.transform.position = new Vector3(GUITextureEHolderTensOfSeconds.transform.position.x, TensOfSecondsPosiitonY, GUITextureEHolderTensOfSeconds.transform.position.z);
+		float TensOfSecondsPositionX = GUITextureEHolderDoublePointFirst.transform.position.x + DigitTempDimensionWidth - 0.02f;
+		GUITextureEHolderTensOfSeconds.transform.position = new Vector3(TensOfSecondsPositionX, GUITextureEHolderTensOfSeconds.transform.position.y, GUITextureEHolderTensOfSeconds.transform.position.z);
+		float TensOfSecondsPositionY = RacetimerY;
+		GUITextureEHolderTensOfSeconds.transform.position = new Vector3(GUITextureEHolderTensOfSeconds.transform.position.x, TensOfSecondsPositionY, GUITextureEHolderTensOfSeconds.transform.position.z);
 		
-		float OnesOfSecondsPosiitonX = GUITextureEHolderTensOfSeconds.transform.position.x + DigitTempDimensionWidth - 0.016f;
-		GUITextureEHolderOnesOfSeconds.transform.position = new Vector3(OnesOfSecondsPosiitonX, GUITextureEHolderOnesOfSeconds.transform.position.y, GUITextureEHolderOnesOfSeconds.transform.position.z);
-		float OnesOfSecondsPosiitonY = RacetimerY;
-		GUITextureEHolderOnesOfSeconds.transform.position = new Vector3(GUITextureEHolderOnesOfSeconds.transform.position.x, OnesOfSecondsPosiitonY, GUITextureEHolderOnesOfSeconds.transform.position.z);
+		float OnesOfSecondsPositionX = GUITextureEHolderTensOfSeconds.transform.position.x + DigitTempDimensionWidth - 0.016f;
+		GUITextureEHolderOnesOfSeconds.transform.position = new Vector3(OnesOfSecondsPositionX, GUITextureEHolderOnesOfSeconds.transform.position.y, GUITextureEHolderOnesOfSeconds.transform.position.z);
+		float OnesOfSecondsPositionY = RacetimerY;
+		GUITextureEHolderOnesOfSeconds.transform.position = new Vector3(GUITextureEHolderOnesOfSeconds.transform.position.x, OnesOfSecondsPositionY, GUITextureEHolderOnesOfSeconds.transform.position.z);
 		
 		float DoublePointSecondPositionX = GUITextureEHolderOnesOfSeconds.transform.position.x + 0.016f;
 		GUITextureEHolderDoublePointSecond.transform.position = new Vector3(DoublePointSecondPositionX, GUITextureEHolderDoublePointSecond.transform.position.y, GUITextureEHolderDoublePointSecond.transform.position.z);

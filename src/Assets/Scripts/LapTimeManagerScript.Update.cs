@@ -71,7 +71,7 @@ public partial class LapTimeManagerScript : MonoBehaviour
 			if (RaceMode == RaceModeType.Normal)
 			{
 				UpdateFastestLapTimeDigits();
-				CalculatePositionForCar2();
+				CalculatePositionForCar();
 				IfComputerCarIsTooFarAheadSlowItDown();
 				IfComputerCarIsTooFarBehindSpeedItUp();
 			}
@@ -82,7 +82,7 @@ public partial class LapTimeManagerScript : MonoBehaviour
 			else if (RaceMode == RaceModeType.Elimination)
 			{
 				UpdateEliminationTimerDigits();
-				CalculatePositionForCar2();
+				CalculatePositionForCar();
 				IfComputerCarIsTooFarAheadSlowItDown();
 				IfComputerCarIsTooFarBehindSpeedItUp();
 			}
@@ -449,7 +449,7 @@ public partial class LapTimeManagerScript : MonoBehaviour
 		}
 	}
 
-	public virtual void CalculatePositionForCar2()
+	public virtual void CalculatePositionForCar()
 	{
 		int[] laps = new int[4];
 		int[] nextWaypointIndex = new int[4];

@@ -28,7 +28,7 @@ public class MainScript : MonoBehaviour
 		private bool CreditsButtonIsPressed;
 		private Rect CreditsWindowRect;
 		public GUISkin SkinCreditsWindow;
-		private float FontSizeBase_MoldPapa;
+		private float FontSizeBase;
 
 		public JukeboxScript Jukebox;
 	
@@ -247,7 +247,7 @@ public class MainScript : MonoBehaviour
 			SkinCreditsWindow.label.padding.left = (int)(CreditsWindowRect.width*0.10f);
 			SkinCreditsWindow.label.padding.right = (int)(CreditsWindowRect.width*0.12f);
 			
-			SkinCreditsWindow.label.fontSize = (int)(FontSizeBase_MoldPapa*ScreenWidthRelative);
+			SkinCreditsWindow.label.fontSize = (int)(FontSizeBase*ScreenWidthRelative);
 	
 			string tekstimme = "Programming and design:\n" + 
 								"Telnevo\n\n" + 
@@ -471,7 +471,7 @@ public class MainScript : MonoBehaviour
 			ListOfMyGameAddresses.Add("market://details?id=com.telnevo.racingrc");
 		
 			// Values
-			FontSizeBase_MoldPapa = 20;
+			FontSizeBase = 20;
 	
 			// Load it in build, if not fount on the start-up scene, move this on the start-up scene from MainScript
 			Jukebox = (JukeboxScript)GameObject.Find("Jukebox").GetComponent(typeof(JukeboxScript));

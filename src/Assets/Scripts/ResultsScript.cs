@@ -37,11 +37,11 @@ public class ResultsScript : MonoBehaviour
     private int OneTenthOfSeconds;
 
     private float FastestLapTimeFloat;
-    private int Minutes2;
-    private int Seconds2;
-    private int TensOfSeconds2;
-    private int OnesOfSeconds2;
-    private int OneTenthOfSeconds2;
+    private int FastestLapMinutes;
+    private int FastestLapSeconds;
+    private int FastestLapTensOfSeconds;
+    private int FastestLapOnesOfSeconds;
+    private int FastestLapOneTenthOfSeconds;
 
     private int MaxMoneyFromRace;
 
@@ -72,9 +72,9 @@ public class ResultsScript : MonoBehaviour
 
         GUI.DrawTexture(new Rect(sw * 0.325f, sh * 0, sw * 0.36f, sh * 0.17f), TextureHeaderResultsImage);
 
-        var width1 = 0.28f;
-        var height1 = 0.40f;
-        var yOffset = 0.08f;
+        var labelX = 0.28f;
+        var labelWidth = 0.40f;
+        var labelHeight = 0.08f;
         var yStart = 0.265f;
         var numberWidth = 0.04f;
         var numberHeight = 0.07f;
@@ -82,11 +82,11 @@ public class ResultsScript : MonoBehaviour
 
         if (RaceMode == RaceModeType.Normal)
         {
-            GUI.DrawTexture(new Rect(sw * width1, sh * 0.18f, sw * height1, sh * yOffset), TexturePosition);
+            GUI.DrawTexture(new Rect(sw * labelX, sh * 0.18f, sw * labelWidth, sh * labelHeight), TexturePosition);
 
             GUI.DrawTexture(new Rect(sw * 0.57f, sh * 0.185f, sw * 0.04f, sh * 0.07f), ListOfNumberTextures[Position]);
 
-            GUI.DrawTexture(new Rect(sw * width1, sh * 0.26f, sw * height1, sh * yOffset), TextureRaceTime);
+            GUI.DrawTexture(new Rect(sw * labelX, sh * 0.26f, sw * labelWidth, sh * labelHeight), TextureRaceTime);
 
             GUI.DrawTexture(new Rect(sw * 0.57f, sh * yStart, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[Minutes]);
             GUI.DrawTexture(new Rect(sw * 0.589f, sh * yStart, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[10]);
@@ -95,23 +95,23 @@ public class ResultsScript : MonoBehaviour
             GUI.DrawTexture(new Rect(sw * 0.646f, sh * yStart, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[10]);
             GUI.DrawTexture(new Rect(sw * 0.665f, sh * yStart, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[OneTenthOfSeconds]);
 
-            GUI.DrawTexture(new Rect(sw * width1, sh * 0.34f, sw * height1, sh * yOffset), TextureFastestLapTime);
+            GUI.DrawTexture(new Rect(sw * labelX, sh * 0.34f, sw * labelWidth, sh * labelHeight), TextureFastestLapTime);
 
-            GUI.DrawTexture(new Rect(sw * 0.57f, sh * yStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[Minutes2]);
+            GUI.DrawTexture(new Rect(sw * 0.57f, sh * yStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[FastestLapMinutes]);
             GUI.DrawTexture(new Rect(sw * 0.589f, sh * yStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[10]);
-            GUI.DrawTexture(new Rect(sw * 0.608f, sh * yStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[TensOfSeconds2]);
-            GUI.DrawTexture(new Rect(sw * 0.627f, sh * yStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[OnesOfSeconds2]);
+            GUI.DrawTexture(new Rect(sw * 0.608f, sh * yStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[FastestLapTensOfSeconds]);
+            GUI.DrawTexture(new Rect(sw * 0.627f, sh * yStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[FastestLapOnesOfSeconds]);
             GUI.DrawTexture(new Rect(sw * 0.646f, sh * yStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[10]);
-            GUI.DrawTexture(new Rect(sw * 0.665f, sh * yStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[OneTenthOfSeconds2]);
+            GUI.DrawTexture(new Rect(sw * 0.665f, sh * yStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[FastestLapOneTenthOfSeconds]);
 
-            GUI.DrawTexture(new Rect(sw * width1, sh * 0.42f, sw * height1, sh * yOffset), TextureMoneyEarned);
+            GUI.DrawTexture(new Rect(sw * labelX, sh * 0.42f, sw * labelWidth, sh * labelHeight), TextureMoneyEarned);
             int i;
             for(i=0;i<NumberOfDigitsInMoneyEarned;i++)
             {
                 GUI.DrawTexture(new Rect(sw*(0.570f+i*0.019f), sh*0.430f, sw*numberWidth, sh*numberHeight), ListOfNumberTextures[ArrayOfDigitsInMoneyEarned[i]]);
             }
 
-            GUI.DrawTexture(new Rect(sw * width1, sh * 0.50f, sw * height1, sh * yOffset), TextureMoneyNow);
+            GUI.DrawTexture(new Rect(sw * labelX, sh * 0.50f, sw * labelWidth, sh * labelHeight), TextureMoneyNow);
             int j;
             for(j=0;j<NumberOfDigitsInMoneyNow;j++)
             {
@@ -122,13 +122,13 @@ public class ResultsScript : MonoBehaviour
             {
                 if(CareerLevelPassed)
                 {
-                    GUI.DrawTexture(new Rect(sw*width1, sh*0.58f, sw*height1, sh*yOffset), TextureCareerLevel);
-                    GUI.DrawTexture(new Rect(sw*(width1+0.286f), sh*0.58f, sw*height1, sh*yOffset), TextureCareerLevelPassed);
+                    GUI.DrawTexture(new Rect(sw*labelX, sh*0.58f, sw*labelWidth, sh*labelHeight), TextureCareerLevel);
+                    GUI.DrawTexture(new Rect(sw*(labelX+0.286f), sh*0.58f, sw*labelWidth, sh*labelHeight), TextureCareerLevelPassed);
                 }
                 else
                 {
-                    GUI.DrawTexture(new Rect(sw*width1, sh*0.58f, sw*height1, sh*yOffset), TextureCareerLevel);
-                    GUI.DrawTexture(new Rect(sw*(width1+0.286f), sh*0.58f, sw*height1, sh*yOffset), TextureCareerLevelNotPassed);
+                    GUI.DrawTexture(new Rect(sw*labelX, sh*0.58f, sw*labelWidth, sh*labelHeight), TextureCareerLevel);
+                    GUI.DrawTexture(new Rect(sw*(labelX+0.286f), sh*0.58f, sw*labelWidth, sh*labelHeight), TextureCareerLevelNotPassed);
                 }
             }
         }
@@ -138,7 +138,7 @@ public class ResultsScript : MonoBehaviour
             var tempYStart = 0.185f;
             var tempYStart2 = 0.265f;
 
-            GUI.DrawTexture(new Rect(sw*width1, sh*0.18f, sw*height1, sh*yOffset), TextureRaceTime);
+            GUI.DrawTexture(new Rect(sw*labelX, sh*0.18f, sw*labelWidth, sh*labelHeight), TextureRaceTime);
 
             GUI.DrawTexture(new Rect(sw * 0.57f, sh * tempYStart, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[Minutes]);
             GUI.DrawTexture(new Rect(sw * 0.589f, sh * tempYStart, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[10]);
@@ -147,23 +147,23 @@ public class ResultsScript : MonoBehaviour
             GUI.DrawTexture(new Rect(sw * 0.646f, sh * tempYStart, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[10]);
             GUI.DrawTexture(new Rect(sw * 0.665f, sh * tempYStart, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[OneTenthOfSeconds]);
 
-            GUI.DrawTexture(new Rect(sw * width1, sh * 0.26f, sw * height1, sh * yOffset), TextureFastestLapTime);
+            GUI.DrawTexture(new Rect(sw * labelX, sh * 0.26f, sw * labelWidth, sh * labelHeight), TextureFastestLapTime);
             
-            GUI.DrawTexture(new Rect(sw * 0.57f, sh * tempYStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[Minutes2]);
+            GUI.DrawTexture(new Rect(sw * 0.57f, sh * tempYStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[FastestLapMinutes]);
             GUI.DrawTexture(new Rect(sw * 0.589f, sh * tempYStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[10]);
-            GUI.DrawTexture(new Rect(sw * 0.608f, sh * tempYStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[TensOfSeconds2]);
-            GUI.DrawTexture(new Rect(sw * 0.627f, sh * tempYStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[OnesOfSeconds2]);
+            GUI.DrawTexture(new Rect(sw * 0.608f, sh * tempYStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[FastestLapTensOfSeconds]);
+            GUI.DrawTexture(new Rect(sw * 0.627f, sh * tempYStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[FastestLapOnesOfSeconds]);
             GUI.DrawTexture(new Rect(sw * 0.646f, sh * tempYStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[10]);
-            GUI.DrawTexture(new Rect(sw * 0.665f, sh * tempYStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[OneTenthOfSeconds2]);
+            GUI.DrawTexture(new Rect(sw * 0.665f, sh * tempYStart2, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[FastestLapOneTenthOfSeconds]);
             
-            GUI.DrawTexture(new Rect(sw*width1, sh*0.34f, sw*height1, sh*yOffset), TextureMoneyEarned);
+            GUI.DrawTexture(new Rect(sw*labelX, sh*0.34f, sw*labelWidth, sh*labelHeight), TextureMoneyEarned);
             int k;
             for(k=0;k<NumberOfDigitsInMoneyEarned;k++)
             {
                 GUI.DrawTexture(new Rect(sw*(0.570f+k*0.019f), sh*0.350f, sw*numberWidth, sh*numberHeight), ListOfNumberTextures[ArrayOfDigitsInMoneyEarned[k]]);
             }
 
-            GUI.DrawTexture(new Rect(sw*width1, sh*0.42f, sw*height1, sh*yOffset), TextureMoneyNow);
+            GUI.DrawTexture(new Rect(sw*labelX, sh*0.42f, sw*labelWidth, sh*labelHeight), TextureMoneyNow);
             int l;
             for(l=0;l<NumberOfDigitsInMoneyNow;l++)
             {
@@ -174,26 +174,26 @@ public class ResultsScript : MonoBehaviour
             {
                 if(CareerLevelPassed)
                 {
-                    GUI.DrawTexture(new Rect(sw*width1, sh*0.50f, sw*height1, sh*yOffset), TextureCareerLevel);
-                    GUI.DrawTexture(new Rect(sw*(width1+0.286f), sh*0.50f, sw*height1, sh*yOffset), TextureCareerLevelPassed);
+                    GUI.DrawTexture(new Rect(sw*labelX, sh*0.50f, sw*labelWidth, sh*labelHeight), TextureCareerLevel);
+                    GUI.DrawTexture(new Rect(sw*(labelX+0.286f), sh*0.50f, sw*labelWidth, sh*labelHeight), TextureCareerLevelPassed);
                 }
                 else
                 {
-                    GUI.DrawTexture(new Rect(sw*width1, sh*0.50f, sw*height1, sh*yOffset), TextureCareerLevel);
-                    GUI.DrawTexture(new Rect(sw*(width1+0.286f), sh*0.50f, sw*height1, sh*yOffset), TextureCareerLevelNotPassed);
+                    GUI.DrawTexture(new Rect(sw*labelX, sh*0.50f, sw*labelWidth, sh*labelHeight), TextureCareerLevel);
+                    GUI.DrawTexture(new Rect(sw*(labelX+0.286f), sh*0.50f, sw*labelWidth, sh*labelHeight), TextureCareerLevelNotPassed);
                 }
             }
         }
 
         if (RaceMode == RaceModeType.Elimination)
         {
-            GUI.DrawTexture(new Rect(sw*width1, sh*0.18f, sw*height1, sh*yOffset), TexturePosition);
+            GUI.DrawTexture(new Rect(sw*labelX, sh*0.18f, sw*labelWidth, sh*labelHeight), TexturePosition);
 
             GUI.DrawTexture(new Rect(sw * 0.57f, sh * 0.185f, sw * 0.04f, sh * 0.07f), ListOfNumberTextures[Position]);
 
             var tempYStart = 0.265f;
             
-            GUI.DrawTexture(new Rect(sw*width1, sh*0.26f, sw*height1, sh*yOffset), TextureRaceTime);
+            GUI.DrawTexture(new Rect(sw*labelX, sh*0.26f, sw*labelWidth, sh*labelHeight), TextureRaceTime);
 
             GUI.DrawTexture(new Rect(sw * 0.57f, sh * tempYStart, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[Minutes]);
             GUI.DrawTexture(new Rect(sw * 0.589f, sh * tempYStart, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[10]);
@@ -202,14 +202,14 @@ public class ResultsScript : MonoBehaviour
             GUI.DrawTexture(new Rect(sw * 0.646f, sh * tempYStart, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[10]);
             GUI.DrawTexture(new Rect(sw * 0.665f, sh * tempYStart, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[OneTenthOfSeconds]);
 
-            GUI.DrawTexture(new Rect(sw * width1, sh * 0.34f, sw * height1, sh * yOffset), TextureMoneyEarned);
+            GUI.DrawTexture(new Rect(sw * labelX, sh * 0.34f, sw * labelWidth, sh * labelHeight), TextureMoneyEarned);
             int m;
             for(m=0;m<NumberOfDigitsInMoneyEarned;m++)
             {
                 GUI.DrawTexture(new Rect(sw*(0.570f+m*0.019f), sh*0.350f, sw*0.040f, sh*0.070f), ListOfNumberTextures[ArrayOfDigitsInMoneyEarned[m]]);
             }
 
-            GUI.DrawTexture(new Rect(sw * width1, sh * 0.42f, sw * height1, sh * yOffset), TextureMoneyNow);
+            GUI.DrawTexture(new Rect(sw * labelX, sh * 0.42f, sw * labelWidth, sh * labelHeight), TextureMoneyNow);
             int n;
             for(n=0;n<NumberOfDigitsInMoneyNow;n++)
             {
@@ -219,21 +219,21 @@ public class ResultsScript : MonoBehaviour
             {
                 if(CareerLevelPassed)
                 {
-                    GUI.DrawTexture(new Rect(sw*width1, sh*0.50f, sw*height1, sh*yOffset), TextureCareerLevel);
-                    GUI.DrawTexture(new Rect(sw*(width1+0.286f), sh*0.50f, sw*height1, sh*yOffset), TextureCareerLevelPassed);
+                    GUI.DrawTexture(new Rect(sw*labelX, sh*0.50f, sw*labelWidth, sh*labelHeight), TextureCareerLevel);
+                    GUI.DrawTexture(new Rect(sw*(labelX+0.286f), sh*0.50f, sw*labelWidth, sh*labelHeight), TextureCareerLevelPassed);
                 }
                 else
                 {
-                    GUI.DrawTexture(new Rect(sw*width1, sh*0.50f, sw*height1, sh*yOffset), TextureCareerLevel);
-                    GUI.DrawTexture(new Rect(sw*(width1+0.286f), sh*0.50f, sw*height1, sh*yOffset), TextureCareerLevelNotPassed);
+                    GUI.DrawTexture(new Rect(sw*labelX, sh*0.50f, sw*labelWidth, sh*labelHeight), TextureCareerLevel);
+                    GUI.DrawTexture(new Rect(sw*(labelX+0.286f), sh*0.50f, sw*labelWidth, sh*labelHeight), TextureCareerLevelNotPassed);
                 }
             }
         }
 
-        var width3 = 0.25f;
-        var height2 = 0.16f;
+        var buttonWidth = 0.25f;
+        var buttonHeight = 0.16f;
 
-        if(GUI.Button(new Rect(sw*0.16f, sh*0.66f, sw*width3, sh*height2), string.Empty, StyleButtonAgain))
+        if(GUI.Button(new Rect(sw*0.16f, sh*0.66f, sw*buttonWidth, sh*buttonHeight), string.Empty, StyleButtonAgain))
         {
             if(PlayerPrefs.GetInt("SFX", 1) != 0)
                 if(!ClickSoundAudioSource.isPlaying)
@@ -246,7 +246,7 @@ public class ResultsScript : MonoBehaviour
             Application.LoadLevel(PlayerPrefs.GetInt("ChosenTrack", 0).ToString());
         }
 
-        if(GUI.Button(new Rect(sw*0.60f, sh*0.66f, sw*width3, sh*height2), string.Empty, StyleButtonBack))
+        if(GUI.Button(new Rect(sw*0.60f, sh*0.66f, sw*buttonWidth, sh*buttonHeight), string.Empty, StyleButtonBack))
         {
             if(PlayerPrefs.GetInt("SFX", 1) != 0)
                 if(!ClickSoundAudioSource.isPlaying)
@@ -320,12 +320,12 @@ public class ResultsScript : MonoBehaviour
             OneTenthOfSeconds = OneTenthOfSeconds%10;
 
             FastestLapTimeFloat = LapTimeManagerScript.ListOfLapTimes.Min();
-            Minutes2 = Mathf.Min((int)FastestLapTimeFloat/60, 9);
-            Seconds2 = (int)FastestLapTimeFloat%60;
-            TensOfSeconds2 = Seconds2/10;
-            OnesOfSeconds2 = Seconds2%10;
-            OneTenthOfSeconds2 = (int)(FastestLapTimeFloat*10);
-            OneTenthOfSeconds2 = OneTenthOfSeconds2%10;
+            FastestLapMinutes = Mathf.Min((int)FastestLapTimeFloat/60, 9);
+            FastestLapSeconds = (int)FastestLapTimeFloat%60;
+            FastestLapTensOfSeconds = FastestLapSeconds/10;
+            FastestLapOnesOfSeconds = FastestLapSeconds%10;
+            FastestLapOneTenthOfSeconds = (int)(FastestLapTimeFloat*10);
+            FastestLapOneTenthOfSeconds = FastestLapOneTenthOfSeconds%10;
 
             MoneyEarned = MaxMoneyFromRace;
             MoneyEarned = MoneyEarned-(Position*100);
@@ -370,12 +370,12 @@ public class ResultsScript : MonoBehaviour
             OneTenthOfSeconds = OneTenthOfSeconds%10;
             
             FastestLapTimeFloat = LapTimeManagerScript.ListOfLapTimes.Min();
-            Minutes2 = Mathf.Min((int)FastestLapTimeFloat/60, 9);
-            Seconds2 = (int)FastestLapTimeFloat%60;
-            TensOfSeconds2 = Seconds2/10;
-            OnesOfSeconds2 = Seconds2%10;
-            OneTenthOfSeconds2 = (int)(FastestLapTimeFloat*10);
-            OneTenthOfSeconds2 = OneTenthOfSeconds2%10;
+            FastestLapMinutes = Mathf.Min((int)FastestLapTimeFloat/60, 9);
+            FastestLapSeconds = (int)FastestLapTimeFloat%60;
+            FastestLapTensOfSeconds = FastestLapSeconds/10;
+            FastestLapOnesOfSeconds = FastestLapSeconds%10;
+            FastestLapOneTenthOfSeconds = (int)(FastestLapTimeFloat*10);
+            FastestLapOneTenthOfSeconds = FastestLapOneTenthOfSeconds%10;
 
             MoneyEarned = MaxMoneyFromRace;
             MoneyEarned = MoneyEarned-(int)RaceTimeFloat;
@@ -461,12 +461,12 @@ public class ResultsScript : MonoBehaviour
         {
             ChosenCareerLevelIndex = PlayerPrefs.GetInt("ChosenCareerLevelIndex", 0);
 
-            var TempTime = (int)(FastestLapTimeFloat*10);
-            var TempTime2 = (float)TempTime/10;
+            var fastestLapTenths = (int)(FastestLapTimeFloat*10);
+            var fastestLapTimeToTenths = (float)fastestLapTenths/10;
 
             if(ChosenCareerLevelIndex == 0)         // Levels
             {
-                if(TempTime2 <= PlayerPrefs.GetFloat("CareerGoalTime", 0f))
+                if(fastestLapTimeToTenths <= PlayerPrefs.GetFloat("CareerGoalTime", 0f))
                     CareerLevelPassed = true;
                 else
                     CareerLevelPassed = false;
@@ -487,7 +487,7 @@ public class ResultsScript : MonoBehaviour
             }
             else if(ChosenCareerLevelIndex == 3)
             {
-                if(TempTime2 <= PlayerPrefs.GetFloat("CareerGoalTime", 0f))
+                if(fastestLapTimeToTenths <= PlayerPrefs.GetFloat("CareerGoalTime", 0f))
                 {
                     CareerLevelPassed = true;
                     PlayerPrefs.SetInt("Track2Locked", 0);
@@ -504,7 +504,7 @@ public class ResultsScript : MonoBehaviour
             }
             else if(ChosenCareerLevelIndex == 5)
             {
-                if(TempTime2 <= PlayerPrefs.GetFloat("CareerGoalTime", 0f))
+                if(fastestLapTimeToTenths <= PlayerPrefs.GetFloat("CareerGoalTime", 0f))
                     CareerLevelPassed = true;
                 else
                     CareerLevelPassed = false;

@@ -33,10 +33,10 @@ public class SelectRaceTypeScript : MonoBehaviour
 		GUI.DrawTexture(new Rect(sw*0.49f, sh*0.16f, sw*0.45f, sh*0.7f), TextureCarImage);
 		
 		////////  BUTTONS  ////////.
-		float xMainButton = 0.25f;
-		float yMainButton = 0.15f;
+		float mainButtonWidth = 0.25f;
+		float mainButtonHeight = 0.15f;
 		
-		if(GUI.Button(new Rect(sw*0.23f, sh*0.33f, sw*xMainButton, sh*yMainButton), string.Empty, StyleButtonSingleRace))
+		if(GUI.Button(new Rect(sw*0.23f, sh*0.33f, sw*mainButtonWidth, sh*mainButtonHeight), string.Empty, StyleButtonSingleRace))
 		{
 			if(PlayerPrefs.GetInt("SFX", 1) != 0	&& !ClickSoundAudioSource.isPlaying)
 				ClickSoundAudioSource.Play();
@@ -45,7 +45,7 @@ public class SelectRaceTypeScript : MonoBehaviour
 			LoadingScreenOn = true;
 			Application.LoadLevel("SingleRace");
 		} // End of if-statement.
-		if(GUI.Button(new Rect(sw*0.23f, sh*0.44f, sw*xMainButton, sh*yMainButton), string.Empty, StyleButtonCareer))
+		if(GUI.Button(new Rect(sw*0.23f, sh*0.44f, sw*mainButtonWidth, sh*mainButtonHeight), string.Empty, StyleButtonCareer))
 		{
 			if(PlayerPrefs.GetInt("SFX", 1) != 0	&& !ClickSoundAudioSource.isPlaying)
 				ClickSoundAudioSource.Play();
@@ -54,14 +54,14 @@ public class SelectRaceTypeScript : MonoBehaviour
 			LoadingScreenOn = true;
 			Application.LoadLevel("Career");
 		} // End of if-statement.
-		if(GUI.Button(new Rect(sw*0.23f, sh*0.55f, sw*xMainButton, sh*yMainButton), string.Empty, StyleButtonOptions))
+		if(GUI.Button(new Rect(sw*0.23f, sh*0.55f, sw*mainButtonWidth, sh*mainButtonHeight), string.Empty, StyleButtonOptions))
 		{
 			if(PlayerPrefs.GetInt("SFX", 1) != 0	&& !ClickSoundAudioSource.isPlaying)
 				ClickSoundAudioSource.Play();
 			
 			Application.LoadLevel("Options");
 		} // End of if-statement.
-		if(GUI.Button(new Rect(sw*0.23f, sh*0.66f, sw*xMainButton, sh*yMainButton), string.Empty, StyleButtonBack))
+		if(GUI.Button(new Rect(sw*0.23f, sh*0.66f, sw*mainButtonWidth, sh*mainButtonHeight), string.Empty, StyleButtonBack))
 		{
 			if(PlayerPrefs.GetInt("SFX", 1) != 0	&& !ClickSoundAudioSource.isPlaying)
 				ClickSoundAudioSource.Play();
@@ -95,9 +95,9 @@ public class SelectRaceTypeScript : MonoBehaviour
 		{
 			if(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.isPlaying) 
 			{
-				float originalVolume = JukeboxScript.instance.MaxBackgroundMusicVolume;
+				float maxVolume = JukeboxScript.instance.MaxBackgroundMusicVolume;
 				
-				if(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.volume < originalVolume)
+				if(JukeboxScript.instance.AudioSourceMenuBackgroundMusic.volume < maxVolume)
 					StartCoroutine(JukeboxScript.instance.FadeMenuBackgroundMusicIn());
 			} // End of if-statement.
 			

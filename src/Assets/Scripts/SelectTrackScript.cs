@@ -54,23 +54,23 @@ public class SelectTrackScript : MonoBehaviour
 		GUI.DrawTexture(new Rect(sw*0.55f, sh*0.31f, sw*0.18f, sh*0.28f), ListOfTrackTextures[ChosenTrackIndex]);
 		
 		////////  BUTTONS  ////////.
-		float xBack = 0.25f;
-		float yBack = 0.16f;
+		float backWidth = 0.25f;
+		float backHeight = 0.16f;
 		
-		float xLeft = 0.14f;
-		float yLeft = 0.16f;
+		float leftArrowWidth = 0.14f;
+		float leftArrowHeight = 0.16f;
 		
-		float xRight = 0.14f;
-		float yRight = 0.16f;
+		float rightArrowWidth = 0.14f;
+		float rightArrowHeight = 0.16f;
 		
-		if(GUI.Button(new Rect(sw*0.05f, sh*0.66f, sw*xBack, sh*yBack), string.Empty, StyleButtonBack))
+		if(GUI.Button(new Rect(sw*0.05f, sh*0.66f, sw*backWidth, sh*backHeight), string.Empty, StyleButtonBack))
 		{
 			if(PlayerPrefs.GetInt("SFX", 1) != 0	&& !ClickSoundAudioSource.isPlaying)
 				ClickSoundAudioSource.Play();
 		
 			Application.LoadLevel("SingleRace");
 		} // End of if-statement.
-		if(GUI.Button(new Rect(sw*0.35f, sh*0.36f, sw*xLeft, sh*yLeft), string.Empty, StyleButtonLeftArrow))
+		if(GUI.Button(new Rect(sw*0.35f, sh*0.36f, sw*leftArrowWidth, sh*leftArrowHeight), string.Empty, StyleButtonLeftArrow))
 		{
 			if(PlayerPrefs.GetInt("SFX", 1) != 0	&& !ClickSoundAudioSource.isPlaying)
 				ClickSoundAudioSource.Play();
@@ -79,7 +79,7 @@ public class SelectTrackScript : MonoBehaviour
 			
 			ShowNextTrackObjectOnTheLeft();
 		} // End of if-statement.
-		if(GUI.Button(new Rect(sw*0.8f, sh*0.36f, sw*xRight, sh*yRight), string.Empty, StyleButtonRightArrow))
+		if(GUI.Button(new Rect(sw*0.8f, sh*0.36f, sw*rightArrowWidth, sh*rightArrowHeight), string.Empty, StyleButtonRightArrow))
 		{
 			if(PlayerPrefs.GetInt("SFX", 1) != 0	&& !ClickSoundAudioSource.isPlaying)
 				ClickSoundAudioSource.Play();

@@ -33,16 +33,16 @@ public class SingleRaceScript : MonoBehaviour
 		GUI.DrawTexture(new Rect(sw*0.49f, sh*0.16f, sw*0.45f, sh*0.7f), TextureCarImage);
 		
 		////////  BUTTONS  ////////.
-		float xMainButton = 0.25f;
-		float yMainButton = 0.15f;
+		float mainButtonWidth = 0.25f;
+		float mainButtonHeight = 0.15f;
 		
-		if(GUI.Button(new Rect(sw*0.23f, sh*0.33f, sw*xMainButton, sh*yMainButton), string.Empty, StyleButtonNormal))
+		if(GUI.Button(new Rect(sw*0.23f, sh*0.33f, sw*mainButtonWidth, sh*mainButtonHeight), string.Empty, StyleButtonNormal))
 			ChooseRaceMode(RaceModeType.Normal);
-		if(GUI.Button(new Rect(sw*0.23f, sh*0.44f, sw*xMainButton, sh*yMainButton), string.Empty, StyleButtonTimeTrial))
+		if(GUI.Button(new Rect(sw*0.23f, sh*0.44f, sw*mainButtonWidth, sh*mainButtonHeight), string.Empty, StyleButtonTimeTrial))
 			ChooseRaceMode(RaceModeType.TimeTrial);
-		if(GUI.Button(new Rect(sw*0.23f, sh*0.55f, sw*xMainButton, sh*yMainButton), string.Empty, StyleButtonElimination))
+		if(GUI.Button(new Rect(sw*0.23f, sh*0.55f, sw*mainButtonWidth, sh*mainButtonHeight), string.Empty, StyleButtonElimination))
 			ChooseRaceMode(RaceModeType.Elimination);
-		if(GUI.Button(new Rect(sw*0.23f, sh*0.66f, sw*xMainButton, sh*yMainButton), string.Empty, StyleButtonBack))
+		if(GUI.Button(new Rect(sw*0.23f, sh*0.66f, sw*mainButtonWidth, sh*mainButtonHeight), string.Empty, StyleButtonBack))
 		{
 			if(PlayerPrefs.GetInt("SFX", 1) != 0	&& !ClickSoundAudioSource.isPlaying)
 				ClickSoundAudioSource.Play();
