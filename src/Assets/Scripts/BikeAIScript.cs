@@ -13,10 +13,6 @@ public class BikeAIScript : MonoBehaviour
 	public float RotationMultiplier;
 	public float RotationSpeed;
 	
-	public BikeAIScript()
-	{
-	}
-
 	public void Awake()
 	{
 	        LapTimeManager = (LapTimeManagerScript)GameObject.Find("LapTimeManager").GetComponent(typeof(LapTimeManagerScript));

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-using Object = UnityEngine.Object;
-
 [Serializable]
 public class BikeScript : MonoBehaviour
 {
@@ -16,10 +14,6 @@ public class BikeScript : MonoBehaviour
 	public float AndroidRotationMultiplier;
 	public float RotationSpeed;
 	
-	public BikeScript()
-	{
-	}
-
 	public void Awake()
 	{
 	        LapTimeManager = (LapTimeManagerScript)GameObject.Find("LapTimeManager").GetComponent(typeof(LapTimeManagerScript));

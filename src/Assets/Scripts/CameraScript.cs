@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-using Object = UnityEngine.Object;
-
 [Serializable]
 public class CameraScript : MonoBehaviour
 {
@@ -13,10 +11,6 @@ public class CameraScript : MonoBehaviour
 	public float height;
 	public float aboveHead;
 	
-	public CameraScript()
-	{
-	}
-
 	public void Start()
 	{
 	        heightDamping = 4;

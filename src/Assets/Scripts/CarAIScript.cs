@@ -80,10 +80,6 @@ public class CarAIScript : MonoBehaviour
 	
 	public bool InTheAir;
 	
-	public CarAIScript()
-	{
-	}
-	
 	public void Awake()
 	{
 	        LapTimeManager = (LapTimeManagerScript)GameObject.Find("LapTimeManager").GetComponent(typeof(LapTimeManagerScript));

@@ -126,7 +126,4 @@ public partial class LapTimeManagerScript : MonoBehaviour
 		GUITextureEHolderOneTenthOfSeconds.transform.position = new Vector3(GUITextureEHolderOneTenthOfSeconds.transform.position.x, OneTenthOfSecondsPositionY, GUITextureEHolderOneTenthOfSeconds.transform.position.z);
 		
 	}
-	public void Main ()
-	{
-	}
 }

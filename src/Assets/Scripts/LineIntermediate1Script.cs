@@ -17,7 +17,4 @@ public class LineIntermediate1Script : MonoBehaviour
 				CarAIInstance.Intermediate1IsPassedForCarAI = true;
 		}
 	}
-	public void Main ()
-	{
-	}
 }

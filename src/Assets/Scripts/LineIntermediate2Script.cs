@@ -17,7 +17,4 @@ public class LineIntermediate2Script : MonoBehaviour
 				CarAIInstance.Intermediate2IsPassedForCarAI = true;
 		}
 	}
-	public void Main ()
-	{
-	}
 }

@@ -22,7 +22,7 @@ public class SelectCareerLevelScript : MonoBehaviour
 	private bool LoadingScreenOn = false;
 	public Texture TextureLoadingScreen;
 	
-	public string RaceMode; // Here R is capital! //
+	public string RaceMode;
 	public int RaceModeInt;
 	
 	public int[] ArrayOfInfoAboutLevelLocked;

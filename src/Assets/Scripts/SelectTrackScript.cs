@@ -18,7 +18,7 @@ public class SelectTrackScript : MonoBehaviour
 	
 	public AudioSource ClickSoundAudioSource;
 	
-	public int RaceMode; // This is C# style variable, i.e. it starts with a capital letter.
+	public int RaceMode;
 	
 	private bool LoadingScreenOn = false;
 	public Texture TextureLoadingScreen;
