@@ -84,7 +84,7 @@ public class ResultsScript : MonoBehaviour
         {
             GUI.DrawTexture(new Rect(sw * labelX, sh * 0.18f, sw * labelWidth, sh * labelHeight), TexturePosition);
 
-            GUI.DrawTexture(new Rect(sw * 0.57f, sh * 0.185f, sw * 0.04f, sh * 0.07f), ListOfNumberTextures[Position]);
+            GUI.DrawTexture(new Rect(sw * 0.57f, sh * 0.185f, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[Position]);
 
             GUI.DrawTexture(new Rect(sw * labelX, sh * 0.26f, sw * labelWidth, sh * labelHeight), TextureRaceTime);
 
@@ -189,7 +189,7 @@ public class ResultsScript : MonoBehaviour
         {
             GUI.DrawTexture(new Rect(sw*labelX, sh*0.18f, sw*labelWidth, sh*labelHeight), TexturePosition);
 
-            GUI.DrawTexture(new Rect(sw * 0.57f, sh * 0.185f, sw * 0.04f, sh * 0.07f), ListOfNumberTextures[Position]);
+            GUI.DrawTexture(new Rect(sw * 0.57f, sh * 0.185f, sw * numberWidth, sh * numberHeight), ListOfNumberTextures[Position]);
 
             var tempYStart = 0.265f;
             
@@ -206,14 +206,14 @@ public class ResultsScript : MonoBehaviour
             int m;
             for(m=0;m<NumberOfDigitsInMoneyEarned;m++)
             {
-                GUI.DrawTexture(new Rect(sw*(0.570f+m*0.019f), sh*0.350f, sw*0.040f, sh*0.070f), ListOfNumberTextures[ArrayOfDigitsInMoneyEarned[m]]);
+                GUI.DrawTexture(new Rect(sw*(0.570f+m*0.019f), sh*0.350f, sw*numberWidth, sh*numberHeight), ListOfNumberTextures[ArrayOfDigitsInMoneyEarned[m]]);
             }
 
             GUI.DrawTexture(new Rect(sw * labelX, sh * 0.42f, sw * labelWidth, sh * labelHeight), TextureMoneyNow);
             int n;
             for(n=0;n<NumberOfDigitsInMoneyNow;n++)
             {
-                GUI.DrawTexture(new Rect(sw*(0.570f+n*0.019f), sh*0.430f, sw*0.040f, sh*0.070f), ListOfNumberTextures[ArrayOfDigitsInMoneyNow[n]]);
+                GUI.DrawTexture(new Rect(sw*(0.570f+n*0.019f), sh*0.430f, sw*numberWidth, sh*numberHeight), ListOfNumberTextures[ArrayOfDigitsInMoneyNow[n]]);
             }
             if(RaceType == "Career")
             {
