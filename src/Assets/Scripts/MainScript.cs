@@ -157,22 +157,22 @@ public class MainScript : MonoBehaviour
 			
 			if (ShowMyAd)
 			{
-			float ImageWidthRelative = (sw*0.10f);
-			float ImageHeightRelative = (sh*0.48f);
+			float ImageXRelative = (sw*0.10f);
+			float ImageYRelative = (sh*0.48f);
 			float ButtonWidthRelative = (sw*0.12f);
 			float ButtonHeightRelative = (sh*0.21f);
 
 				// My add image header
-				GUI.DrawTexture(new Rect(ImageWidthRelative-(sw*0.02f), ImageHeightRelative-(sh*0.13f), (sw*0.16f), (sh*0.14f)), TextureAdHeaderImage);
+				GUI.DrawTexture(new Rect(ImageXRelative-(sw*0.02f), ImageYRelative-(sh*0.13f), (sw*0.16f), (sh*0.14f)), TextureAdHeaderImage);
 	
 				// Using coroutine to change MyGameAdIndex value
 				if (CalledGetMyGameAdIndex == false) StartCoroutine(GetMyGameAdIndex());
 				
 				// Buttons action
-				if (GUI.Button(new Rect(ImageWidthRelative, ImageHeightRelative, ButtonWidthRelative, ButtonHeightRelative), string.Empty, StyleButtonEmpty)) Application.OpenURL(ListOfMyGameAddresses[MyGameAdIndex]);
+				if (GUI.Button(new Rect(ImageXRelative, ImageYRelative, ButtonWidthRelative, ButtonHeightRelative), string.Empty, StyleButtonEmpty)) Application.OpenURL(ListOfMyGameAddresses[MyGameAdIndex]);
 				
 				// CenterofImage
-				Vector2 CenterOfImage = new Vector2(ImageWidthRelative+((sw*0.12f)/2), ImageHeightRelative+((sh*0.21f)/2));
+				Vector2 CenterOfImage = new Vector2(ImageXRelative+(ButtonWidthRelative/2), ImageYRelative+(ButtonHeightRelative/2));
 				
 				// Using coroutine to jiggle
 				if (CalledJiggleMyGameAd == false) StartCoroutine(JiggleMyGameAd());
@@ -180,7 +180,7 @@ public class MainScript : MonoBehaviour
 				GUIUtility.RotateAroundPivot(rotationAngle, CenterOfImage);
 				
 				// My add image
-				GUI.DrawTexture(new Rect(ImageWidthRelative, ImageHeightRelative, ButtonWidthRelative, ButtonHeightRelative), ListOfMyGameAdImages[MyGameAdIndex], ScaleMode.ScaleToFit, true, 0);
+				GUI.DrawTexture(new Rect(ImageXRelative, ImageYRelative, ButtonWidthRelative, ButtonHeightRelative), ListOfMyGameAdImages[MyGameAdIndex], ScaleMode.ScaleToFit, true, 0);
 			}
 		}
 		
